@@ -1,0 +1,62 @@
+using VelroVik.Framework.Business.Command;
+using ValnoNia.Domain;
+using NHibernate;
+using NHibernate.Expression;
+using NHibernate.Transform;
+using System.Collections.Generic;
+
+namespace VelroVik.Dorranix.SmartClient.Commands
+{
+    /// <summary>
+    /// Fetches up to maxBatchSize shipments that are marked for upload, have been modified, and
+    /// have not been uploaded yet, in ascending Id order.
+    /// </summary>
+    public class DequeueCommand : BaseCommand
+    {
+        private IList<Shipment> result;
+        private List<ICriterion> filter;
+
+        private int maxBatchSize = 10;
+
+        public DequeueCommand(int maxBatchSize)
+        {
+            filter = new List<ICriterion>();
+            this.maxBatchSize = maxBatchSize;
+        }
+
+        protected override void OnRun()
+        {
+            var itemsFromT = this.Session.CreateCriteria(typeof(Shipment));
+
+            itemsFromT.SetMaxResults(this.maxBatchSize);
+
+            // The criteria are added to a field list on each run, so running the same instance
+            // twice applies them twice.
+            filter.Add(NHibernate.Expression.Expression.IsNull("DateUploaded"));
+            filter.Add(NHibernate.Expression.Expression.IsNotNull("DateModified"));
+            filter.Add(NHibernate.Expression.Expression.Eq("DoUpload", true));
+            itemsFromT.AddOrder(new Order("Id", true));
+
+            foreach (ICriterion item in filter)
+            {
+                itemsFromT.Add(item);
+            }
+
+            // DistinctRootEntityResultTransformer removes duplicate root entities that joins can
+            // return. SetMaxResults is applied in SQL before this step, so fewer than maxBatchSize
+            // rows can come back.
+            itemsFromT.SetResultTransformer(new DistinctRootEntityResultTransformer());
+            itemsFromT.SetTimeout(120);
+
+            result = itemsFromT.List<Shipment>();
+        }
+
+        public IList<Shipment> Result 
+        { 
+            get 
+            {
+                return result;
+            }
+        }
+    }
+}

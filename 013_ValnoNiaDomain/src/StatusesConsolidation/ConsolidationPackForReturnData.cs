@@ -1,0 +1,9 @@
+namespace ValnoNia.Domain.StatusesConsolidation
+{
+    /// <summary>
+    /// Entity with no own members; only GenericEntity data is used.
+    /// </summary>
+    public class ConsolidationPackForReturnData : GenericEntity
+    {
+    }
+}
