@@ -17,7 +17,7 @@ namespace VelroVik.Framework.Business
         /// </summary>
         private ENTITY entity;
         /// <summary>
-        /// Defaults to SaveOrUpdateObject in the constructor.
+        /// Defaults to SaveOrUpdate in the constructor.
         /// </summary>
         private PersistenceBehaviour mbPersistenceBehaviour;
 
@@ -36,7 +36,7 @@ namespace VelroVik.Framework.Business
         /// </summary>
         public CrudProcess()
         {
-            this.PersistenceBehaviour = PersistenceBehaviour.SaveOrUpdateObject;
+            this.PersistenceBehaviour = PersistenceBehaviour.SaveOrUpdate;
         }
 
         /// <summary>

@@ -2,10 +2,9 @@ using System;
 using VelroVik.Framework.Business.Command;
 using VelroVik.Framework.Common;
 using VelroVik.Framework.Common.Helpers;
-using VelroVik.Framework.Common.Logging;
 using VelroVik.Framework.NHibernate.Data;
 using System.Collections.Generic;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 
 namespace VelroVik.Framework.Business
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Remoting.Messaging;
 using VelroVik.Framework.Common;
-using VelroVik.Framework.Common.Logging;
 using VelroVik.Framework.NHibernate.Data;
 using VelroVik.Framework.Business.Strategy;
 

@@ -8,7 +8,7 @@ using VelroVik.Framework.Common.Helpers;
 
 namespace VelroVik.Framework.Configuration
 {
-    public class ConfigurationManager
+    public class ConfigurationManager : System.Configuration.IConfigurationSectionHandler
     {
         private XmlNode section;
 
@@ -21,6 +21,14 @@ namespace VelroVik.Framework.Configuration
         {
             this.section = section;
             
+        }
+
+        /// <summary>
+        /// Reads the Framework section of the application configuration.
+        /// </summary>
+        public object Create(object parent, object configContext, XmlNode section)
+        {
+            return new ConfigurationManager(section);
         }
 
         public ISettings GetSettings(string sectionName)

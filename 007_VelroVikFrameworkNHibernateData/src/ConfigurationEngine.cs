@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using System.Configuration;
 
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using NHibernate.Cfg;
 using Environment = NHibernate.Cfg.Environment;
 
@@ -99,7 +99,6 @@ namespace VelroVik.Framework.NHibernate.Data
                 cfg.Properties.Add(Environment.ConnectionProvider, settings.ConnectionProvider);
                 cfg.Properties.Add(Environment.ConnectionDriver, settings.DriverClass);
                 cfg.Properties.Add(Environment.Dialect, settings.Dialect);
-                cfg.Properties.Add(Environment.UseOuterJoin, settings.UseOuterJoin.ToString());
                 cfg.Properties.Add(Environment.PrepareSql, settings.PrepareSql.ToString());
                 cfg.Properties.Add(Environment.ShowSql, settings.ShowSql.ToString());
 
@@ -177,7 +176,7 @@ namespace VelroVik.Framework.NHibernate.Data
             {
                 // Matched by substring of the lowercased dialect class name, so any dialect name
                 // containing "oracle" or "mssql" is recognised; everything else is Unkown.
-                string dataBaseName = Factory.Dialect.GetType().Name.ToLower();
+                string dataBaseName = ((ISessionFactoryImplementor)Factory).Dialect.GetType().Name.ToLower();
 
                 if (dataBaseName.Contains("oracle"))
                         return WellKnownDatabaseEngines.Oracle;

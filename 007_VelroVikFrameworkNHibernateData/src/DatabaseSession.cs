@@ -479,7 +479,7 @@ namespace VelroVik.Framework.NHibernate.Data
 		public void EnlistDbCommand(IDbCommand cmd)
 		{
 			// Requires a started transaction; without one nhibernateTransaction is null.
-			nhibernateTransaction.Enlist(cmd);
+			nhibernateTransaction.Enlist((System.Data.Common.DbCommand)cmd);
 		}
 
 		#endregion

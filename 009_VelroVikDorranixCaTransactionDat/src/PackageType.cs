@@ -34,6 +34,7 @@ namespace VelroVik.Dorranix.Ca.TransactionData
         UTRANS =27,
         DPL=28,
         SEXP=29,
-		PRST=30
+		PRST=30,
+		Clientversion=31
 	}
 }

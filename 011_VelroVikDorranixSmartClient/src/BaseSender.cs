@@ -1,10 +1,11 @@
-using VelroVik.Dorranix.SmartClient.CustomExceptions;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using ValnoNia.Domain;
 using VelroVik.Dorranix.Ca.TransactionData;
 using VelroVik.Dorranix.MivenixProxyHelper;
+using VelroVik.Dorranix.Gateway.AsyncProcessing.Proxy;
+using VelroVik.Dorranix.Gateway.SyncProcessing.Proxy;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using System.Net;
 
@@ -190,7 +191,7 @@ namespace VelroVik.Dorranix.SmartClient
         /// </summary>
         protected bool SendConfiguration()
         {
-            var configWriterLock = VelroVik.Framework.Business.ReadWriterLockHelper.GetWriterLock(ConnectionString);
+            var configWriterLock = ReadWriterLockHelper.GetWriterLock(ConnectionString);
             configWriterLock.AcquireWriterLock(Timeout.Infinite);
             try
             {
@@ -280,7 +281,7 @@ namespace VelroVik.Dorranix.SmartClient
                 PackageIdentification identification = new PackageIdentification();
                 package.PackageIdentification = identification;
                 identification.InstallationKey = configBusiness.GetInstallationKey();
-                identification.TransactionType = PackageType.ResetConfiguration;
+                identification.TransactionType = PackageType.RST;
                 identification.SendingDate = DateTime.Now;
                 identification.SmartClientVersion = configBusiness.GetFullVersion;
                 identification.IpAddress = VelroVik.Dorranix.SmartClient.Helpers.DNSUtility.GetIpAddress();
@@ -310,7 +311,7 @@ namespace VelroVik.Dorranix.SmartClient
                 PackageIdentification identification = new PackageIdentification();
                 package.PackageIdentification = identification;
                 identification.InstallationKey = configBusiness.GetInstallationKey();
-                identification.TransactionType = PackageType.ResetConfigurationPartial;
+                identification.TransactionType = PackageType.PRST;
                 identification.SendingDate = DateTime.Now;
                 identification.SmartClientVersion = configBusiness.GetFullVersion;
                 identification.IpAddress = VelroVik.Dorranix.SmartClient.Helpers.DNSUtility.GetIpAddress();
@@ -405,7 +406,7 @@ namespace VelroVik.Dorranix.SmartClient
         {
             // The writer lock is keyed by connection string, so senders sharing a database never
             // upload at the same time; the wait is unbounded.
-            var batchWriterLock = VelroVik.Framework.Business.ReadWriterLockHelper.GetWriterLock(ConnectionString);
+            var batchWriterLock = ReadWriterLockHelper.GetWriterLock(ConnectionString);
             batchWriterLock.AcquireWriterLock(Timeout.Infinite);
             try
             {

@@ -183,7 +183,7 @@ namespace VelroVik.Dorranix.SmartClient
                             {
                                 var configurationPackage = config.GetAllConfigurationPackage();
                                 configurationPackage.PackageIdentification.TransactionType =
-                                    PackageType.Configuration;
+                                    PackageType.CFG;
 
                                 // Saved locally only after the server accepts the package.
                                 if (_configProxy.ProcessPackage(configurationPackage))

@@ -7,6 +7,7 @@ using System.Text;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using VelroVik.Dorranix.MivenixProxyHelper;
+using VelroVik.Dorranix.Gateway.AsyncProcessing.Proxy;
 using VelroVik.Dorranix.Ca.TransactionData;
 using VelroVik.Dorranix.SmartClient.Business;
 using ValnoNia.Domain;
@@ -127,7 +128,7 @@ namespace VelroVik.Dorranix.SmartClient
             PackageIdentification packageIdentification;
             packageIdentification = new PackageIdentification();
             packageIdentification.SendingDate = DateTime.Now;
-            packageIdentification.TransactionType = PackageType.SmartClientErrors;
+            packageIdentification.TransactionType = PackageType.ERR;
             // The whole batch carries the installation key of the first queued error.
             packageIdentification.InstallationKey = ((DorranixException)items[0]).InstallationKey;
             packageIdentification.IpAddress = ConfigurationBuilder.Instance.IpAddress + " - SmartClient Version - " + ConfigurationBuilder.Instance.AssemblyVersion;

@@ -16,7 +16,7 @@ namespace VelroVik.Dorranix.SmartClient
         public InsertSender()
             : base(false)
         {
-            packageType = PackageType.ShipmentTransaction;
+            packageType = PackageType.VSHP;
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Net;
 using System.Diagnostics;
 using System.ServiceProcess;
 using VelroVik.Dorranix.MivenixProxyHelper;
+using VelroVik.Dorranix.Gateway.SyncProcessing.Proxy;
 using VelroVik.Dorranix.Ca.TransactionData;
 
 namespace VelroVik.Dorranix.SmartClient

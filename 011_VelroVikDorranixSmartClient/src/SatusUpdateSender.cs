@@ -15,7 +15,7 @@ namespace VelroVik.Dorranix.SmartClient
 
         public SatusUpdateSender() : base(false)
         {
-            packageType = Ca.TransactionData.PackageType.Statuses;
+            packageType = Ca.TransactionData.PackageType.VSTA;
             var configurationSection =
                 ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None)
                     .GetSection("SmartClientConfiguration") as ClientConfigSection;

@@ -1,7 +1,7 @@
 using System;
 using VelroVik.Framework.NHibernate.Data;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 
 namespace VelroVik.Framework.Business.Command
 {

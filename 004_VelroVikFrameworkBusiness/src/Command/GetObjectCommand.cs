@@ -3,7 +3,7 @@ using System.Collections;
 using VelroVik.Framework.Common.Helpers;
 using VelroVik.Framework.NHibernate.Data;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using NHibernate.Metadata;
 
 namespace VelroVik.Framework.Business.Command

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using NHibernate.SqlCommand;
 using NHibernate;
 using VelroVik.Framework.NHibernate.Data;

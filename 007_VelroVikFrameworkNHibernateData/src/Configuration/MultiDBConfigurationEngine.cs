@@ -7,7 +7,7 @@ using System.Configuration;
 using System.Web;
 
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using NHibernate.Cfg;
 using Environment = NHibernate.Cfg.Environment;
 
@@ -102,7 +102,7 @@ namespace VelroVik.Framework.NHibernate.Data.Configuration
         {
             get
             {
-                string dataBaseName = Factory.Dialect.GetType().Name.ToLower();
+                string dataBaseName = ((global::NHibernate.Engine.ISessionFactoryImplementor)Factory).Dialect.GetType().Name.ToLower();
 
                 if (dataBaseName.Contains("oracle"))
                         return WellKnownDatabaseEngines.Oracle;
@@ -166,7 +166,6 @@ namespace VelroVik.Framework.NHibernate.Data.Configuration
                 cfg.Properties.Add(Environment.ConnectionProvider, settings.ConnectionProvider);
                 cfg.Properties.Add(Environment.ConnectionDriver, settings.DriverClass);
                 cfg.Properties.Add(Environment.Dialect, settings.Dialect);
-                cfg.Properties.Add(Environment.UseOuterJoin, settings.UseOuterJoin.ToString());
                 cfg.Properties.Add(Environment.PrepareSql, settings.PrepareSql.ToString());
                 cfg.Properties.Add(Environment.ShowSql, settings.ShowSql.ToString());
 

@@ -1,14 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using ValnoNia.Domain;
-using VelroVik.Dorranix.SmartClient.DataSource.Server;
 using ValnoNia.Domain.Dto;
 using VelroVik.Framework.Business.Command;
 using VelroVik.Dorranix.SmartClient.Commands;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using VelroVik.Dorranix.SmartClient.Business.Processes;
-using VelroVik.Dorranix.SmartClient.Common.Exceptions;
 using VelroVik.Framework.Business;
 
 namespace VelroVik.Dorranix.SmartClient.Business

@@ -1,8 +1,7 @@
 namespace VelroVik.Dorranix.SmartClient.Business
 {
-    using System.Configuration;
     using System.Linq;
-    using NHibernate.Expression;
+    using NHibernate.Criterion;
     using VelroVik.Framework.Business;
     using ValnoNia.Domain.Dto;
     using System.Collections.Generic;
@@ -441,7 +440,7 @@ namespace VelroVik.Dorranix.SmartClient.Business
             pack.InstallationKey = _installationKey.Key;
             pack.InstallationTag = _installationKey.Value;
             pack.SendingDate = DateTime.Now;
-            pack.TransactionType = PackageType.TransactionConfigurationData;
+            pack.TransactionType = PackageType.VCFG;
             pack.SmartClientVersion = GetFullVersion;
 
             
@@ -476,7 +475,7 @@ namespace VelroVik.Dorranix.SmartClient.Business
             pack.InstallationKey = _installationKey.Key;
             pack.InstallationTag = _installationKey.Value;
             pack.SendingDate = DateTime.Now;
-            pack.TransactionType = PackageType.TransactionConfigurationData;
+            pack.TransactionType = PackageType.VCFG;
             pack.SmartClientVersion = GetFullVersion;
 
 

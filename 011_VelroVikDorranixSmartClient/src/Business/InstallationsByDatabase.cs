@@ -1,6 +1,6 @@
 using System;
 using VelroVik.Framework.Business;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using ValnoNia.Domain;
 using System.IO;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;

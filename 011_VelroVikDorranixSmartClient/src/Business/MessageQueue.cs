@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using VelroVik.Framework.Business;
-using ValnoNia.Domain.Criterion;
 using ValnoNia.Domain;
 using ValnoNia.Domain.Dto;
 using VelroVik.Dorranix.SmartClient.Processes;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using VelroVik.Framework.Business.Command;
 using VelroVik.Dorranix.SmartClient.Commands;
 using System.Threading;

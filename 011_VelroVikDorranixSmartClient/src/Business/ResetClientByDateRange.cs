@@ -4,9 +4,10 @@ using ValnoNia.Domain;
 using System.Web.Services;
 
 using VelroVik.Framework.Business;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using VelroVik.Dorranix.SmartClient.Processes;
 using VelroVik.Dorranix.SmartClientWire;
+using VelroVik.Dorranix.Gateway.AsyncProcessing.Proxy;
 
 namespace VelroVik.Dorranix.SmartClient.Business
 {

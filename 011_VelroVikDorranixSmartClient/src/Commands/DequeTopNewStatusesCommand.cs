@@ -3,7 +3,7 @@ using VelroVik.Dorranix.SmartClient.Builder;
 using ValnoNia.Domain;
 using ValnoNia.Domain.Dto;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using NHibernate.Transform;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using VelroVik.Framework.Business.Command;
 using ValnoNia.Domain;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using NHibernate.Transform;
 using System.Collections.Generic;
 
@@ -32,9 +32,9 @@ namespace VelroVik.Dorranix.SmartClient.Commands
 
             // The criteria are added to a field list on each run, so running the same instance
             // twice applies them twice.
-            filter.Add(NHibernate.Expression.Expression.IsNull("DateUploaded"));
-            filter.Add(NHibernate.Expression.Expression.IsNotNull("DateModified"));
-            filter.Add(NHibernate.Expression.Expression.Eq("DoUpload", true));
+            filter.Add(NHibernate.Criterion.Expression.IsNull("DateUploaded"));
+            filter.Add(NHibernate.Criterion.Expression.IsNotNull("DateModified"));
+            filter.Add(NHibernate.Criterion.Expression.Eq("DoUpload", true));
             itemsFromT.AddOrder(new Order("Id", true));
 
             foreach (ICriterion item in filter)

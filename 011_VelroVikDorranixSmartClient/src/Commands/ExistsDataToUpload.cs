@@ -3,7 +3,7 @@ namespace VelroVik.Dorranix.SmartClient.Commands
     using System;
     using VelroVik.Framework.Business.Command;
     using ValnoNia.Domain;
-    using NHibernate.Expression;
+    using NHibernate.Criterion;
     using NHibernate;
 
     public class ExistsDataToUpload:VelroVik.Framework.Business.Command.BaseCommand

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using VelroVik.Framework.Business.Command;
 using ValnoNia.Domain;
-using VelroVik.Dorranix.Ca.Infrastructure;
 using System.Xml;
 using ValnoNia.Domain.Dto;
 using VelroVik.Framework.Business;

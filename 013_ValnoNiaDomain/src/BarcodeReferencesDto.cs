@@ -1,0 +1,9 @@
+using System;
+
+namespace ValnoNia.Domain
+{
+	[Serializable]
+	public class BarcodeReferencesDto : GenericEntity
+	{
+	}
+}

@@ -1,0 +1,10 @@
+#!/usr/bin/env bash
+# Installs what is missing (Debian's mono-complete), builds the solution and runs all tests under Mono.
+set -euo pipefail
+cd "$(dirname "$0")"
+if ! command -v mono >/dev/null; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete
+fi
+dotnet build SmartClient.sln
+dotnet test tests/SmartClient.Tests --no-build

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Linq;
+using ValnoNia.Domain;
+using VelroVik.Dorranix.Ca.TransactionData;
+using VelroVik.Dorranix.SmartClient;
+using VelroVik.Framework.Compression;
+using Xunit;
+
+namespace SmartClient.Tests
+{
+    public class PackageTests
+    {
+        [Fact]
+        public void DetailPackedAsTheSendersDoReadsBackThroughTheCompression()
+        {
+            Shipment shipment = new Shipment { Id = 7, ClientId = 7 };
+            BinaryTransactionPackage package = new BinaryTransactionPackage();
+            package.Detail = PreprocessingUtils.GetZippedBinaryDetailTransaction(new List<GenericEntity> { shipment });
+            package.CompressionLevel = ConfigurationBuilder.Instance.CompressionLevel;
+            package.CompressionMode = ConfigurationBuilder.Instance.CompressionMode;
+
+            BinaryTransactionPackageDetail detail = package.GetDetailObject();
+
+            Assert.Equal(CompressionMode.GZip, package.CompressionMode);
+            Assert.Equal(new byte[] { 0x1f, 0x8b }, package.Detail.Take(2));
+            Assert.Equal(7, Assert.IsType<Shipment>(Assert.Single(detail.Transactions)).ClientId);
+        }
+    }
+}
