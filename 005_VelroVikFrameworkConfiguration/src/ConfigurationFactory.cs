@@ -25,7 +25,9 @@ namespace VelroVik.Framework.Configuration
 
             if (string.IsNullOrEmpty(configFileName))
             {
-                var cfg = System.Configuration.ConfigurationManager.GetSection(ConfigRootSection);
+                // Read from the exe configuration: on Mono, creating a SOAP client switches the static
+                // section lookup to the web configuration, which does not hold this section.
+                var cfg = System.Configuration.ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).GetSection(ConfigRootSection);
 
                 // The section handler must produce this class; any other result becomes null here
                 // and fails the null check below.

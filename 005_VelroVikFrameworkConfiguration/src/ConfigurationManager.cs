@@ -8,7 +8,7 @@ using VelroVik.Framework.Common.Helpers;
 
 namespace VelroVik.Framework.Configuration
 {
-    public class ConfigurationManager : System.Configuration.IConfigurationSectionHandler
+    public class ConfigurationManager : System.Configuration.ConfigurationSection
     {
         private XmlNode section;
 
@@ -24,11 +24,13 @@ namespace VelroVik.Framework.Configuration
         }
 
         /// <summary>
-        /// Reads the Framework section of the application configuration.
+        /// Keeps the Framework section of the application configuration as it is written.
         /// </summary>
-        public object Create(object parent, object configContext, XmlNode section)
+        protected override void DeserializeSection(XmlReader reader)
         {
-            return new ConfigurationManager(section);
+            XmlDocument document = new XmlDocument();
+            document.Load(reader);
+            section = document.DocumentElement;
         }
 
         public ISettings GetSettings(string sectionName)

@@ -11,7 +11,7 @@ namespace VelroVik.Framework.Common
         {
             get
             {
-                ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[name];
+                ConnectionStringSettings settings = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).ConnectionStrings.ConnectionStrings[name];
                 return settings == null ? null : settings.ConnectionString;
             }
         }
