@@ -111,8 +111,8 @@ namespace GatewayServer
         }
 
         /// <summary>
-        /// An entity as its type and Id/ClientId, an error as its message, a virtual configuration
-        /// as its key and graphs.
+        /// An entity as its type and Id/ClientId (a shipment with its submit date), an error as its
+        /// message, a virtual configuration as its key and graphs.
         /// </summary>
         private static string Describe(GenericEntity entity)
         {
@@ -122,6 +122,9 @@ namespace GatewayServer
             VirtualConfigurationGraph graph = entity as VirtualConfigurationGraph;
             if (graph != null)
                 return "VirtualConfigurationGraph[" + graph.VirtualInstallationKey + ": " + string.Join(" ", graph.VirtualGraphs.Select(Describe)) + "]";
+            Shipment shipment = entity as Shipment;
+            if (shipment != null)
+                return "Shipment:" + shipment.Id + "/" + shipment.ClientId + "@" + string.Format("{0:s}", shipment.SubmitDate);
             PropertyInfo clientId = entity.GetType().GetProperty("ClientId") ?? entity.GetType().GetProperty("OldId");
             return entity.GetType().Name + ":" + entity.Id + "/" + (clientId == null ? null : clientId.GetValue(entity, null));
         }

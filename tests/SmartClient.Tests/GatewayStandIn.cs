@@ -36,6 +36,7 @@ namespace SmartClient.Tests
             if (server == null || server.HasExited)
             {
                 DataFolder = Path.Combine(Path.GetTempPath(), "gateway-standin-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(DataFolder);
                 string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/GatewayServer/bin/Debug/net48/GatewayServer.exe");
                 server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " \"" + DataFolder + "\"") { UseShellExecute = false });
                 AppDomain.CurrentDomain.DomainUnload += (sender, e) => Stop();
