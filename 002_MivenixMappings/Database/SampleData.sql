@@ -13,9 +13,9 @@ INSERT INTO Installation (ins_Key, ins_Value, ins_Tag) VALUES
 INSERT INTO Country (cou_ID, cou_isoA2) VALUES (1, 'NO'), (2, 'SE');
 -- Location 1 has a time zone of its own, location 2 takes the installation's.
 INSERT INTO Location (loc_ID, loc_timeZone) VALUES (1, 'GMT Standard Time'), (2, NULL);
--- Actor 2 is a virtual installation.
+-- Actors 2 and 4 are virtual installations.
 INSERT INTO Actor (act_ID, act_fk_loc, act_virtualInstallationID, act_timeZone) VALUES
-  (1, 1, NULL, NULL), (2, 2, '5001', NULL);
+  (1, 1, NULL, NULL), (2, 2, '5001', NULL), (4, 2, '5002', NULL);
 INSERT INTO Stack (sta_ID, sta_fk_act) VALUES (1, 1), (2, 2);
 INSERT INTO Carrier (car_ID) VALUES (1);
 INSERT INTO Subcarrier (sub_ID) VALUES (1);
@@ -30,6 +30,7 @@ INSERT INTO ConfigTree (ctr_ID, ctr_fk_loc, ctr_fk_act, ctr_fk_car, ctr_fk_sub, 
   (1, 1, NULL, NULL, NULL, NULL, 1),
   (2, 1, 1, NULL, NULL, NULL, 0),
   (3, 2, 2, NULL, NULL, NULL, 0),
+  (7, 2, 4, NULL, NULL, NULL, 0),
   (4, 1, 1, 1, NULL, NULL, 1),
   (5, 1, 1, 1, 1, NULL, 1),
   (6, 1, 1, 1, 1, 1, 1);

@@ -71,7 +71,7 @@ namespace GatewayServer
                 Log(service, identification.TransactionType + " " + identification.InstallationKey + " unreadable: " + ex.Message);
                 return false;
             }
-            Log(service, identification.TransactionType + " " + identification.InstallationKey + " " + entities.Count + " " + string.Join(" ", entities.Select(Describe)));
+            Log(service, identification.TransactionType + (identification.HasAllConfigs ? "(all)" : string.Empty) + " " + identification.InstallationKey + " " + entities.Count + " " + string.Join(" ", entities.Select(Describe)));
 
             if (identification.TransactionType == PackageType.CFG)
                 File.WriteAllText(RequestFile(identification.InstallationKey, ".cfg"), DateTime.Now.ToString("s"));

@@ -69,7 +69,7 @@ namespace SmartClient.Tests
                 byActor = new TimeZoneDetectorProcess().GetByActor(2);
             });
 
-            Assert.Equal(new[] { "GMT Standard Time", "W. Europe Standard Time" }, all.OrderBy(x => x.ActorClientId).Select(x => x.TimeZoneId));
+            Assert.Equal(new[] { "GMT Standard Time", "W. Europe Standard Time", "W. Europe Standard Time" }, all.OrderBy(x => x.ActorClientId).Select(x => x.TimeZoneId));
             Assert.Equal(new[] { "GMT Standard Time", "Romance Standard Time" }, byActors.OrderBy(x => x.ActorClientId).Select(x => x.TimeZoneId));
             Assert.Equal("W. Europe Standard Time", byActor.TimeZoneId);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using VelroVik.Dorranix.SmartClient.Business;
 using Xunit;
 
 namespace SmartClient.Tests
@@ -46,7 +47,7 @@ namespace SmartClient.Tests
         [Fact]
         public void FirstStartSendsTheFullConfigurationAfterTheVersionCheck()
         {
-            Assert.Contains("GatewaySyncRequestService CFG 4711 1 VirtualConfigurationGraph[5001: CarrierConfigurationGraph:3/]", run.Received);
+            Assert.Contains("GatewaySyncRequestService CFG(all) 4711 2 VirtualConfigurationGraph[5001: CarrierConfigurationGraph:3/] VirtualConfigurationGraph[5002: CarrierConfigurationGraph:7/]", run.Received);
             Assert.True(File.Exists(Path.Combine(GatewayStandIn.DataFolder, "4711.cfg")));
         }
 
@@ -77,6 +78,71 @@ namespace SmartClient.Tests
     }
 
     /// <summary>
+    /// Console starts after the first one, with nothing pending, that meet the server's requests.
+    /// </summary>
+    public class ServerRequestTests
+    {
+        public ServerRequestTests()
+        {
+            Database.Reload();
+            Database.MarkAllUploaded();
+            GatewayStandIn.Start();
+            GatewayStandIn.HasConfiguration("4711");
+        }
+
+        private static void Request(string file, string content)
+        {
+            File.WriteAllText(Path.Combine(GatewayStandIn.DataFolder, file), content);
+        }
+
+        [Fact]
+        public void ARequestedFullReuploadSendsAllConfigurationOnce()
+        {
+            Request("4711.reupload", string.Empty);
+
+            Console.Run("Installations.ini ALL");
+
+            Assert.Contains("GatewaySyncRequestService VCFG(all) 4711 2 VirtualConfigurationGraph[5001: CarrierConfigurationGraph:3/] VirtualConfigurationGraph[5002: CarrierConfigurationGraph:7/]", GatewayStandIn.ReceivedLog);
+            Assert.False(File.Exists(Path.Combine(GatewayStandIn.DataFolder, "4711.reupload")));
+        }
+
+        [Fact]
+        public void ARequestedPartialReuploadSendsOnlyTheListedVirtualInstallation()
+        {
+            Request("4711.reupload-partial", "5002\n");
+
+            Console.Run("Installations.ini ALL");
+
+            Assert.Contains("GatewaySyncRequestService VCFG 4711 1 VirtualConfigurationGraph[5002: CarrierConfigurationGraph:7/]" + Environment.NewLine, GatewayStandIn.ReceivedLog);
+            Assert.False(File.Exists(Path.Combine(GatewayStandIn.DataFolder, "4711.reupload-partial")));
+        }
+
+        [Fact]
+        public void ARequestedResetSendsTheShipmentsUploadedInThePeriodAgain()
+        {
+            Database.Execute("UPDATE Shipment SET shi_dateUploaded = '2026-11-15 10:00:00' WHERE shi_ID = 2");
+            Request("4711.reset", "2026-11-01;2026-11-30");
+
+            Console.Run("Installations.ini ALL");
+
+            Assert.Contains("ClientResetResponse 4711 ServerId=1 Success=True", GatewayStandIn.ReceivedLog);
+            Assert.Contains("GatewayAsyncRequestService VSHP 4711 1 Shipment:0/2@", GatewayStandIn.ReceivedLog);
+            Assert.Equal(1L, Database.Scalar("SELECT COUNT(*) FROM Shipment WHERE shi_ID = 2 AND shi_dateUploaded > '2026-12-01'"));
+        }
+
+        [Fact]
+        public void AResetOfAPeriodWithoutShipmentsStillAnswersSuccess()
+        {
+            Request("4711.reset", "2020-01-01;2020-01-31");
+
+            new ResetClientByDateRange(Database.ConnectionString, 0).AskServerForResetPeriod();
+
+            Assert.Contains("ClientResetResponse 4711 ServerId=1 Success=True", GatewayStandIn.ReceivedLog);
+            Assert.Equal(0L, Database.Scalar("SELECT COUNT(*) FROM Shipment WHERE shi_dateUploaded IS NULL"));
+        }
+    }
+
+    /// <summary>
     /// Console starts that are not the first one, or that meet a fault.
     /// </summary>
     public class ConsoleStartTests
@@ -90,8 +156,8 @@ namespace SmartClient.Tests
         [Fact]
         public void ASecondStartSendsNoFullConfigurationAndNothingWhenNothingIsPending()
         {
-            File.WriteAllText(Path.Combine(GatewayStandIn.DataFolder, "4711.cfg"), string.Empty);
-            Database.Execute("UPDATE ConfigTree SET ctr_doUpload = 0; UPDATE Shipment SET shi_dateUploaded = shi_dateModified; UPDATE ShipmentStatus SET shs_doUpload = 0");
+            GatewayStandIn.HasConfiguration("4711");
+            Database.MarkAllUploaded();
 
             Console.Run("Installations.ini ALL");
 

@@ -19,6 +19,14 @@ namespace SmartClient.Tests
             Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../002_MivenixMappings/Database/SampleData.sql")));
         }
 
+        /// <summary>
+        /// Leaves nothing pending: no flagged configuration node, shipment or status.
+        /// </summary>
+        public static void MarkAllUploaded()
+        {
+            Execute("UPDATE ConfigTree SET ctr_doUpload = 0; UPDATE Shipment SET shi_dateUploaded = shi_dateModified; UPDATE ShipmentStatus SET shs_doUpload = 0");
+        }
+
         public static void Execute(string sql)
         {
             using (MySqlConnection connection = new MySqlConnection(ConnectionString))

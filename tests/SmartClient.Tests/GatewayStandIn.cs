@@ -47,6 +47,14 @@ namespace SmartClient.Tests
                 File.Delete(file);
         }
 
+        /// <summary>
+        /// Records that the full configuration of the installation was received before.
+        /// </summary>
+        public static void HasConfiguration(string installationKey)
+        {
+            File.WriteAllText(Path.Combine(DataFolder, installationKey + ".cfg"), string.Empty);
+        }
+
         public static void Stop()
         {
             if (server != null && !server.HasExited)
