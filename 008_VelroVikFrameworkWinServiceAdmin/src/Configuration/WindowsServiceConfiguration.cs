@@ -24,7 +24,8 @@ namespace VelroVik.Framework.WinServiceAdministration.Configuration
             try
             {
                 var currentDomain = AppDomain.CurrentDomain;
-                var currentFriendlyName = currentDomain.FriendlyName;
+                // mono-service names the domain after the full path of the exe.
+                var currentFriendlyName = Path.GetFileName(currentDomain.FriendlyName);
 
                 // Strips the debugger host suffix so running under the Visual Studio host still
                 // counts as the service process.
