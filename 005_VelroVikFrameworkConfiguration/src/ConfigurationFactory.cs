@@ -29,7 +29,7 @@ namespace VelroVik.Framework.Configuration
                 // section lookup to the web configuration, which does not hold this section.
                 var cfg = System.Configuration.ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).GetSection(ConfigRootSection);
 
-                // The section handler must produce this class; any other result becomes null here
+                // The section must be declared with this class; any other result becomes null here
                 // and fails the null check below.
                 ConfigurationManager cfgManager = cfg as ConfigurationManager;
                 ArgumentValidationHelper.CheckForNullReference(cfgManager, "cfgManager");
