@@ -17,6 +17,11 @@ namespace SmartClient.Tests
 
         private static Process server;
 
+        static GatewayStandIn()
+        {
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => Stop();
+        }
+
         public static string DataFolder { get; private set; }
 
         public static string ReceivedLog
@@ -39,7 +44,6 @@ namespace SmartClient.Tests
                 Directory.CreateDirectory(DataFolder);
                 string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/GatewayServer/bin/Debug/net48/GatewayServer.exe");
                 server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " \"" + DataFolder + "\"") { UseShellExecute = false });
-                AppDomain.CurrentDomain.DomainUnload += (sender, e) => Stop();
                 for (int i = 0; i < 100 && !Listening(); i++)
                     Thread.Sleep(100);
             }
