@@ -152,6 +152,7 @@ namespace VelroVik.Dorranix.SmartClient
                             {
                                 ProxySettingHelper.ConfigureProxyServer(_proxy, _installationsProxySettings);
                                 ProxySettingHelper.ConfigureProxyServer(_configProxy, _installationsProxySettings);
+                                ExceptionLogger.Instance.ProxySettings = _installationsProxySettings;
                             }
                         }
 

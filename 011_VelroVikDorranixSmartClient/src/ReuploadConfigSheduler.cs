@@ -55,6 +55,7 @@ namespace VelroVik.Dorranix.SmartClient
             ConfigurationBuilder.Instance.Configure(uploader);
 
             uploader.ConnectionString = ConfigurationBuilder.Instance.ConnectionsStrings.FirstOrDefault();
+            uploader.ProxySettings = ConfigurationBuilder.Instance.InstallationsProxySettings;
 
             // Disabled until StartTesting sets the schedule.
             expirationTimer = new Timer(ExpirationTimer_Elapsed, null, -1, -1);

@@ -10,12 +10,15 @@ namespace SmartClient.Tests
     /// </summary>
     public static class Console
     {
+        private static readonly string Folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../012_VelroVikDorranixSmartClientConso/bin/Debug/net48"));
+
         /// <summary>
-        /// Runs the program to its end and returns what it wrote to standard error.
+        /// Runs the program to its end, from its build folder or the given one, and returns what it
+        /// wrote to standard error.
         /// </summary>
-        public static string Run(string arguments)
+        public static string Run(string arguments, string folder = null)
         {
-            string folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../012_VelroVikDorranixSmartClientConso/bin/Debug/net48"));
+            folder = folder ?? Folder;
             ProcessStartInfo start = new ProcessStartInfo("mono", "VelroVik.Dorranix.SmartClientConsole.exe " + arguments)
             {
                 WorkingDirectory = folder,
@@ -31,6 +34,20 @@ namespace SmartClient.Tests
                 process.WaitForExit();
                 return errors;
             }
+        }
+
+        /// <summary>
+        /// A copy of the build folder whose configuration names the gateway by another host.
+        /// </summary>
+        public static string CopyWithGatewayHost(string host)
+        {
+            string copy = Path.Combine(Path.GetTempPath(), "console-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(copy);
+            foreach (string file in Directory.GetFiles(Folder))
+                File.Copy(file, Path.Combine(copy, Path.GetFileName(file)));
+            string config = Path.Combine(copy, "VelroVik.Dorranix.SmartClientConsole.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:" + GatewayStandIn.Port, host + ":" + GatewayStandIn.Port));
+            return copy;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using VelroVik.Dorranix.Gateway.AsyncProcessing.Proxy;
 using VelroVik.Dorranix.MivenixProxyHelper;
@@ -26,6 +27,32 @@ namespace SmartClient.Tests
             Assert.Equal(new Uri("http://127.0.0.1:3128/"), proxy.Address);
             Assert.Equal("proxyuser", ((NetworkCredential)proxy.Credentials).UserName);
             Assert.Equal(5000, client.Timeout);
+        }
+
+        [Fact]
+        public void WithTheGatewayReachableOnlyThroughTheProxyOfTheDatabaseAResetAReuploadAndAnErrorArrive()
+        {
+            Database.Reload();
+            Database.MarkAllUploaded();
+            GatewayStandIn.Start();
+            GatewayStandIn.HasConfiguration("4711");
+            File.WriteAllText(Path.Combine(GatewayStandIn.DataFolder, "4711.reset"), "2020-01-01;2020-01-31");
+            File.WriteAllText(Path.Combine(GatewayStandIn.DataFolder, "4711.reupload"), string.Empty);
+            // Actor 3 has no location, so cloning its shipment for upload throws.
+            Database.Execute("INSERT INTO Actor (act_ID, act_fk_loc) VALUES (3, NULL); INSERT INTO Stack (sta_ID, sta_fk_act) VALUES (3, 3); " +
+                "INSERT INTO Shipment (shi_ID, shi_fk_sta, shi_fk_pro, shi_dateModified, shi_doUpload) VALUES (5, 3, 1, '2026-12-04 10:00:00', 1)");
+            string folder = Console.CopyWithGatewayHost("gateway.invalid");
+
+            using (ForwardingProxy proxy = new ForwardingProxy())
+            {
+                Database.Execute("INSERT INTO ConfigFiles (cof_fileName, cof_fileContent) VALUES ('ServerProxySettings.ini', 'ProxyServerHTTP=127.0.0.1\r\nProxyPortHTTP=" + proxy.Port + "')");
+                Console.Run("Installations.ini ALL", folder);
+            }
+            Directory.Delete(folder, true);
+
+            Assert.Contains("ClientResetResponse 4711 ServerId=1 Success=True", GatewayStandIn.ReceivedLog);
+            Assert.Contains("GatewaySyncRequestService VCFG(all) 4711 2 ", GatewayStandIn.ReceivedLog);
+            Assert.Matches(@"GatewayAsyncRequestService ERR 4711 \d+ .*DorranixException\[System.NullReferenceException", GatewayStandIn.ReceivedLog);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace VelroVik.Dorranix.SmartClient.Business
             this.installationKey = GetInstallationKey();
             this.order = order;
             proxy.Url = ConfigurationBuilder.Instance.ClientConfig.UrlServerData;
-            this.proxySettings = ConfigurationBuilder.Instance.InstallationsProxySettings;
+            this.ProxySettings = ConfigurationBuilder.Instance.InstallationsProxySettings;
         }
 
         public void AskServerForResetPeriod()
