@@ -90,15 +90,10 @@ namespace SmartClient.Tests
             GatewayStandIn.HasConfiguration("4711");
         }
 
-        private static void Request(string file, string content)
-        {
-            File.WriteAllText(Path.Combine(GatewayStandIn.DataFolder, file), content);
-        }
-
         [Fact]
         public void ARequestedFullReuploadSendsAllConfigurationOnce()
         {
-            Request("4711.reupload", string.Empty);
+            GatewayStandIn.Request("4711.reupload", string.Empty);
 
             Console.Run("Installations.ini ALL");
 
@@ -109,7 +104,7 @@ namespace SmartClient.Tests
         [Fact]
         public void ARequestedPartialReuploadSendsOnlyTheListedVirtualInstallation()
         {
-            Request("4711.reupload-partial", "5002\n");
+            GatewayStandIn.Request("4711.reupload-partial", "5002\n");
 
             Console.Run("Installations.ini ALL");
 
@@ -121,7 +116,7 @@ namespace SmartClient.Tests
         public void ARequestedResetSendsTheShipmentsUploadedInThePeriodAgain()
         {
             Database.Execute("UPDATE Shipment SET shi_dateUploaded = '2026-11-15 10:00:00' WHERE shi_ID = 2");
-            Request("4711.reset", "2026-11-01;2026-11-30");
+            GatewayStandIn.Request("4711.reset", "2026-11-01;2026-11-30");
 
             Console.Run("Installations.ini ALL");
 
@@ -133,7 +128,7 @@ namespace SmartClient.Tests
         [Fact]
         public void AResetOfAPeriodWithoutShipmentsStillAnswersSuccess()
         {
-            Request("4711.reset", "2020-01-01;2020-01-31");
+            GatewayStandIn.Request("4711.reset", "2020-01-01;2020-01-31");
 
             new ResetClientByDateRange(Database.ConnectionString, 0).AskServerForResetPeriod();
 
@@ -167,9 +162,7 @@ namespace SmartClient.Tests
         [Fact]
         public void AnErrorDuringTheRunArrivesAsAnErrPackage()
         {
-            // Actor 3 has no location, so cloning its shipment for upload throws.
-            Database.Execute("INSERT INTO Actor (act_ID, act_fk_loc) VALUES (3, NULL); INSERT INTO Stack (sta_ID, sta_fk_act) VALUES (3, 3); " +
-                "INSERT INTO Shipment (shi_ID, shi_fk_sta, shi_fk_pro, shi_dateModified, shi_doUpload) VALUES (5, 3, 1, '2026-12-04 10:00:00', 1)");
+            Database.AddShipmentThatFailsToUpload();
 
             Console.Run("Installations.ini ALL");
 

@@ -27,6 +27,15 @@ namespace SmartClient.Tests
             Execute("UPDATE ConfigTree SET ctr_doUpload = 0; UPDATE Shipment SET shi_dateUploaded = shi_dateModified; UPDATE ShipmentStatus SET shs_doUpload = 0");
         }
 
+        /// <summary>
+        /// Adds pending shipment 5 of actor 3, which has no location, so cloning it for upload throws.
+        /// </summary>
+        public static void AddShipmentThatFailsToUpload()
+        {
+            Execute("INSERT INTO Actor (act_ID, act_fk_loc) VALUES (3, NULL); INSERT INTO Stack (sta_ID, sta_fk_act) VALUES (3, 3); " +
+                "INSERT INTO Shipment (shi_ID, shi_fk_sta, shi_fk_pro, shi_dateModified, shi_doUpload) VALUES (5, 3, 1, '2026-12-04 10:00:00', 1)");
+        }
+
         public static void Execute(string sql)
         {
             using (MySqlConnection connection = new MySqlConnection(ConnectionString))

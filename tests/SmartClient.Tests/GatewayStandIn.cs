@@ -59,6 +59,14 @@ namespace SmartClient.Tests
             File.WriteAllText(Path.Combine(DataFolder, installationKey + ".cfg"), string.Empty);
         }
 
+        /// <summary>
+        /// Leaves a server request file in the data folder.
+        /// </summary>
+        public static void Request(string file, string content)
+        {
+            File.WriteAllText(Path.Combine(DataFolder, file), content);
+        }
+
         public static void Stop()
         {
             if (server != null && !server.HasExited)

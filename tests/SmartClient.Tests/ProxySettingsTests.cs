@@ -36,11 +36,9 @@ namespace SmartClient.Tests
             Database.MarkAllUploaded();
             GatewayStandIn.Start();
             GatewayStandIn.HasConfiguration("4711");
-            File.WriteAllText(Path.Combine(GatewayStandIn.DataFolder, "4711.reset"), "2020-01-01;2020-01-31");
-            File.WriteAllText(Path.Combine(GatewayStandIn.DataFolder, "4711.reupload"), string.Empty);
-            // Actor 3 has no location, so cloning its shipment for upload throws.
-            Database.Execute("INSERT INTO Actor (act_ID, act_fk_loc) VALUES (3, NULL); INSERT INTO Stack (sta_ID, sta_fk_act) VALUES (3, 3); " +
-                "INSERT INTO Shipment (shi_ID, shi_fk_sta, shi_fk_pro, shi_dateModified, shi_doUpload) VALUES (5, 3, 1, '2026-12-04 10:00:00', 1)");
+            GatewayStandIn.Request("4711.reset", "2020-01-01;2020-01-31");
+            GatewayStandIn.Request("4711.reupload", string.Empty);
+            Database.AddShipmentThatFailsToUpload();
             string folder = Console.CopyWithGatewayHost("gateway.invalid");
 
             using (ForwardingProxy proxy = new ForwardingProxy())
