@@ -138,6 +138,7 @@ namespace VelroVik.Dorranix.Ca.TransactionData
         {
             BinaryTransactionPackageDetail bDetail = null;
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new PackageSerializationBinder();
 
             using (MemoryStream msDetail = new MemoryStream())
             {

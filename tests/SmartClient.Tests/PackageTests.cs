@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using ValnoNia.Domain;
 using VelroVik.Dorranix.Ca.TransactionData;
@@ -39,6 +41,21 @@ namespace SmartClient.Tests
             package.Detail = new Compressor(mode, CompressionLevel.Fastest).Compress(serialized.ToArray());
 
             Assert.Equal(8, ((Shipment)Assert.Single(package.GetDetailObject().Transactions)).ClientId);
+        }
+
+        [Serializable]
+        private class EntityOfAnotherAssembly : GenericEntity
+        {
+        }
+
+        [Fact]
+        public void DetailHoldingATypeFromOutsideTheDomainIsRefused()
+        {
+            MemoryStream serialized = new MemoryStream();
+            new BinaryFormatter().Serialize(serialized, new BinaryTransactionPackageDetail { Transactions = new List<GenericEntity> { new Shipment(), new EntityOfAnotherAssembly() } });
+            BinaryTransactionPackage package = new BinaryTransactionPackage { CompressionMode = CompressionMode.None, Detail = serialized.ToArray() };
+
+            Assert.Throws<SerializationException>(() => package.GetDetailObject());
         }
     }
 }
