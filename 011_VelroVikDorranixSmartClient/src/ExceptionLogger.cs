@@ -63,8 +63,8 @@ namespace VelroVik.Dorranix.SmartClient
             DorranixException mex;
             mex = (DorranixException)serializer.Deserialize(ms);
             ms.Dispose();
-            // Only an empty key falls back to the first configured installation key; a supplied
-            // key is not copied into the exception.
+            // An empty key falls back to the first configured installation key.
+            mex.InstallationKey = installationKey;
             if (string.IsNullOrEmpty(installationKey) && ConfigurationBuilder.Instance.InstallationKeys.Count > 0)
             {
                 mex.InstallationKey = ConfigurationBuilder.Instance.InstallationKeys[0];
@@ -88,9 +88,7 @@ namespace VelroVik.Dorranix.SmartClient
                 }
             }
             ExceptionPolicy.HandleException(ex, "General");
-            // Keyed by the current tick count; two errors added within one tick would collide and
-            // Add would throw.
-            errors.Add(DateTime.Now.Ticks, mex);
+            errors.Add(Guid.NewGuid(), mex);
         }
 
         /// <summary>
@@ -112,6 +110,11 @@ namespace VelroVik.Dorranix.SmartClient
             }
         }
 
+        /// <summary>
+        /// Synchronized on the instance as AddError is, so no error is added between the copy and
+        /// the clear.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private BinaryTransactionPackage GetErrorpackage()
         {
             if (errors == null || errors.Values.Count == 0)

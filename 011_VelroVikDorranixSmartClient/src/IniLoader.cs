@@ -39,14 +39,14 @@ namespace VelroVik.Dorranix.SmartClient
         {
             bool installFound = false;
             string connectionString = "";
-            // Comment lines start with ';'. Once any line contains "Installation_N", the next
+            // Comment lines start with ';'. Once any line contains "Installation_N]", the next
             // ConnectionString line is taken, even from a later section.
             while (!sr.EndOfStream)
             {
                 string line = sr.ReadLine();
                 if (line == null || !line.StartsWith(";"))
                 {
-                    if (line != null && line.IndexOf("Installation_" + installation, StringComparison.Ordinal) > -1)
+                    if (line != null && line.IndexOf("Installation_" + installation + "]", StringComparison.Ordinal) > -1)
                     {
                         installFound = true;
                     }

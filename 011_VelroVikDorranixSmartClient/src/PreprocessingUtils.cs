@@ -147,6 +147,8 @@ namespace VelroVik.Dorranix.SmartClient
             }
             catch
             {
+                // A shipment is not sent half converted: the batch fails and the sender logs why.
+                throw;
             }
         }
 

@@ -71,7 +71,7 @@ namespace VelroVik.Dorranix.SmartClient
 
         /// <summary>
         /// The first enqueue covers every sent record; the second goes only to clients whose status
-        /// type is listed in the configuration, and its result replaces the first.
+        /// type is listed in the configuration. Both must succeed.
         /// </summary>
         public override bool PostProcessPackage()
         {
@@ -98,7 +98,7 @@ namespace VelroVik.Dorranix.SmartClient
 
             if (shipmentsSmcReturnForClient.Count > 0)
             {
-                success = messageProcessor.Enqueue(shipmentsSmcReturnForClient, false, true);
+                success &= messageProcessor.Enqueue(shipmentsSmcReturnForClient, false, true);
             }
 
             return success;

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using NHibernate.Criterion;
 using ValnoNia.Domain;
 using VelroVik.Dorranix.Ca.TransactionData;
@@ -122,6 +125,41 @@ namespace SmartClient.Tests
             Assert.Equal(3, logger.GetInstallationId(statuses));
             Assert.True(logger.DeletePackageFile(config) && logger.DeletePackageFile(shipments) && logger.DeletePackageFile(statuses));
             Assert.DoesNotContain(config, logger.GetAllConfigurationPackagesFromFiles().Keys);
+        }
+
+        [Serializable]
+        private class ClientInfoOfAnotherAssembly : ClientInfo
+        {
+        }
+
+        private class ClientInfoThatCannotBeSerialized : ClientInfo
+        {
+        }
+
+        [Fact]
+        public void DiskLoggerRefusesAPackageFileHoldingATypeFromOutsideThePackages()
+        {
+            DiskLogger logger = DiskLogger.Instance;
+            string foreign = logger.SavePackageToFile(new BinaryTransactionPackage { PackageIdentification = new PackageIdentification { TransactionType = PackageType.VCFG, InstallationKey = "4712" }, ClientInfo = new ClientInfoOfAnotherAssembly() }, 3);
+            try
+            {
+                Assert.Throws<SerializationException>(() => logger.GetAllConfigurationPackagesFromFiles());
+            }
+            finally
+            {
+                logger.DeletePackageFile(foreign);
+            }
+        }
+
+        [Fact]
+        public void DiskLoggerReturnsNoFileNameAndLeavesNoFileWhenThePackageCannotBeSaved()
+        {
+            string folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            int files = Directory.GetFiles(folder).Length;
+            BinaryTransactionPackage package = new BinaryTransactionPackage { PackageIdentification = new PackageIdentification { TransactionType = PackageType.VSTA, InstallationKey = "4713" }, ClientInfo = new ClientInfoThatCannotBeSerialized() };
+
+            Assert.Equal(string.Empty, DiskLogger.Instance.SavePackageToFile(package, 3));
+            Assert.Equal(files, Directory.GetFiles(folder).Length);
         }
 
         [Fact]

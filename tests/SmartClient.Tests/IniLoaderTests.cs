@@ -59,5 +59,16 @@ namespace SmartClient.Tests
                 Assert.Equal("Provider=z;Server=db3", loader.ReturnConnectionString(2));
             }
         }
+
+        [Fact]
+        public void ReturnConnectionStringTakesNoSectionWhoseNumberOnlyStartsWithTheNamedOne()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "[Installation_10]\r\nConnectionString=Provider=x;Server=db10\r\n[Installation_1]\r\nConnectionString=Provider=x;Server=db1\r\n");
+            using (IniLoader loader = new IniLoader(path))
+            {
+                Assert.Equal("Provider=x;Server=db1", loader.ReturnConnectionString(1));
+            }
+        }
     }
 }

@@ -164,7 +164,7 @@ namespace VelroVik.Dorranix.SmartClient.Business
                     item.Actor.Shipments = new System.Collections.ArrayList();
                     item.Actor.Id = 0;
 
-                    if (timeZones.Any())
+                    if (timeZones.Any(x => x.ActorClientId == item.Actor.ActorClientId))
                     {
                         // This matches on ActorClientId, which was filled from Id just above, so
                         // it has to stay after that assignment.
@@ -461,8 +461,8 @@ namespace VelroVik.Dorranix.SmartClient.Business
             // throw.
             data.AddRange(GetNew(true).Cast<VirtualConfigurationGraph>().ToList().Where(x => installations.Contains(x.VirtualInstallationKey)).Cast<GenericEntity>().ToList());
 
-            // Save later marks exactly these entries as uploaded.
-            _processed = data;
+            // Save later marks the graphs inside these groups as uploaded.
+            _processed = data.Cast<VirtualConfigurationGraph>().SelectMany(x => x.VirtualGraphs.Cast<GenericEntity>()).ToList();
 
             byte[] zippedData = PreprocessingUtils.GetZippedBinaryDetailTransaction(data);
 

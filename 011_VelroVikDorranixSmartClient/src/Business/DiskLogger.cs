@@ -13,7 +13,7 @@ namespace VelroVik.Dorranix.SmartClient.Business
         private static readonly DiskLogger instance = new DiskLogger();
         private const string TEMP_DIRECTORY = "TemporayPackageFiles";
         private static readonly string TEMP_DIRCETORY_PATH = string.Empty;
-        private static volatile BinaryFormatter auditSerializer = new BinaryFormatter();
+        private static volatile BinaryFormatter auditSerializer = new BinaryFormatter { Binder = new PackageSerializationBinder() };
         private DiskLogger() { }
 
         static DiskLogger()
@@ -64,13 +64,19 @@ namespace VelroVik.Dorranix.SmartClient.Business
                 stream = File.Create(Path.Combine(TEMP_DIRCETORY_PATH, filename));
                 auditSerializer.Serialize(stream, package);
             }
-            catch { }
+            catch
+            {
+                filename = string.Empty;
+            }
             finally
             {
                 if (stream != null)
                 {
                     stream.Close();
                     stream.Dispose();
+                    // A package that could not be written leaves no partial file to be read back.
+                    if (filename == string.Empty)
+                        File.Delete(stream.Name);
                 }
             }
             return filename;

@@ -282,6 +282,10 @@ namespace VelroVik.Dorranix.SmartClient.Configuration
             get
             {
                 List<int> result = new System.Collections.Generic.List<int>();
+                if (UpdateShipmentTriggerByStatus == null)
+                {
+                    return result;
+                }
                 System.Collections.Specialized.StringEnumerator enumerator = UpdateShipmentTriggerByStatus.GetEnumerator();
                 while(enumerator.MoveNext())
                 {

@@ -25,12 +25,11 @@ namespace VelroVik.Dorranix.SmartClient.Workers
         private WorkerSenderFactory()
         {
 
-            // Any exception during setup is swallowed, so the queue may hold only the senders
-            // built before the failure, or none at all.
-            try
+            // A connection whose sender cannot be set up is logged and left out; the others are
+            // still queued.
+            foreach (string connectionString in ConfigurationBuilder.Instance.ConnectionsStrings)
             {
-              
-                foreach (string connectionString in ConfigurationBuilder.Instance.ConnectionsStrings)
+                try
                 {
                     T sender = new T();
                     int i = ConfigurationBuilder.Instance.ConnectionsStrings.IndexOf(connectionString);
@@ -45,9 +44,10 @@ namespace VelroVik.Dorranix.SmartClient.Workers
 
                     queue.Enqueue(sender);
                 }
-            }
-            catch
-            {
+                catch (System.Exception ex)
+                {
+                    ExceptionLogger.Instance.AddError(ex, string.Empty);
+                }
             }
         }
 
