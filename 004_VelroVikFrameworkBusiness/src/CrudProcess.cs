@@ -109,7 +109,7 @@ namespace VelroVik.Framework.Business
             }
             catch (Exception e)
             {
-                Manager.NotifyError(this, "Try to load object failed", e);
+                Manager.NotifyError(this, TryLoadObjectByIdErrorMessage ?? "Try to load object failed", e);
                 return false;
             }
         }
@@ -223,7 +223,7 @@ namespace VelroVik.Framework.Business
                 // flushes later, and the flow is marked for rollback.
                 this.ManagerDatabaseSession.EvictObject(this.entity);
                 this.Manager.CancelAllChanges();
-                this.Manager.NotifyError(this, "Try to delete failed", e);
+                this.Manager.NotifyError(this, TryDeleteAndFlushErrorMessage ?? "Try to delete failed", e);
             }
 
             return result;

@@ -167,8 +167,8 @@ namespace VelroVik.Framework.Business
         /// <param name="flowType">Type of the buiseness flow.</param>
         public ProcessManager(BusinessFlowType flowType)
         {
-            // Only Independent and Shared are handled; any other value leaves the strategy null,
-            // and the next line throws NullReferenceException.
+            // MultiDatabase is not handled here: it takes the other constructor, and this one leaves
+            // the strategy null, so the next line throws NullReferenceException.
             switch (flowType)
             {
                 case BusinessFlowType.Independent:
@@ -176,6 +176,9 @@ namespace VelroVik.Framework.Business
                     break;
                 case BusinessFlowType.Shared:
                     strategy = new SharedStrategy();
+                    break;
+                case BusinessFlowType.LongRunning:
+                    strategy = new LongRunningStrategy();
                     break;
             }
 

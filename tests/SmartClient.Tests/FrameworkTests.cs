@@ -57,6 +57,20 @@ namespace SmartClient.Tests
         }
 
         [Fact]
+        public void ALongRunningFlowCommitsTheChangesOfAllItsFlowsWhenCommitted()
+        {
+            ProcessManager manager = new ProcessManager(BusinessFlowType.LongRunning);
+            manager.ExecuteBusinessFlow(() => new CrudProcess<Country>().SetEntity(new Country { IsoA2 = "DK" }).Save());
+            manager.ExecuteBusinessFlow(() => new CrudProcess<Country>().SetEntity(new Country { IsoA2 = "FI" }).Save());
+            object beforeCommit = Database.Scalar("SELECT COUNT(*) FROM Country WHERE cou_isoA2 IN ('DK', 'FI')");
+
+            manager.CommitLongRunningFlow();
+
+            Assert.Equal(0L, beforeCommit);
+            Assert.Equal(2L, Database.Scalar("SELECT COUNT(*) FROM Country WHERE cou_isoA2 IN ('DK', 'FI')"));
+        }
+
+        [Fact]
         public void AFailedDeleteIsReportedAndRollsBackTheWholeFlow()
         {
             ProcessManager manager = Independent();

@@ -33,7 +33,7 @@ namespace VelroVik.Framework.Business.Strategy
 		/// </summary>
 		void FlushChanges();
 		/// <summary>
-		/// Both strategies shown throw here because they cannot end a long-running flow.
+		/// Ends the long-running flow; the other strategies throw here because they cannot.
 		/// </summary>
 		void EndLongRunningFlow();
         /// <summary>

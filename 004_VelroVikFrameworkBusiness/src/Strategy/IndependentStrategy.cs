@@ -61,13 +61,18 @@ namespace VelroVik.Framework.Business.Strategy
 		{
 			// Any error or forced rollback vote rolls back; only a clean flow commits.
 			this.lastExecuteHadErrors = (hasErrors || this.session.IsForcedRollback);
-			if (this.lastExecuteHadErrors)
-				this.session.Rollback();
-			else
-				this.session.Commit();
-
-            this.session.CloseSession();
-			this.session = null;
+			try
+			{
+				if (this.lastExecuteHadErrors)
+					this.session.Rollback();
+				else
+					this.session.Commit();
+			}
+			finally
+			{
+				this.session.CloseSession();
+				this.session = null;
+			}
 		}
 
 		public void FlushChanges()

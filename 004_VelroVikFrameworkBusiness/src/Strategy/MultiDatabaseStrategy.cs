@@ -71,15 +71,20 @@ namespace VelroVik.Framework.Business.Strategy
 			// A forced rollback vote from any process wins over a flow that ended without an
 			// exception.
 			this.lastExecuteHadErrors = (hasErrors || this.session.IsForcedRollback);
-			if (this.lastExecuteHadErrors)
-				this.session.Rollback();
-			else
-				this.session.Commit();
-
-			// The session is closed after either outcome, so the next BeforeExecution opens a
-			// fresh one.
-			this.session.CloseSession();
-			this.session = null;
+			try
+			{
+				if (this.lastExecuteHadErrors)
+					this.session.Rollback();
+				else
+					this.session.Commit();
+			}
+			finally
+			{
+				// The session is closed after either outcome, even a failed one, so the next
+				// BeforeExecution opens a fresh one.
+				this.session.CloseSession();
+				this.session = null;
+			}
 		}
 
 		public void FlushChanges()
