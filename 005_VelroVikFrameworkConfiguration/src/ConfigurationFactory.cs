@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.IO;
 
 using System.Configuration;
@@ -61,7 +61,7 @@ namespace VelroVik.Framework.Configuration
                     if (!configFilesList.ContainsKey(fileName))
                     {
                         cfgManager = new XmlConfigurationFileReader(fileName);
-                        configFilesList.Add(fileName, cfgManager);
+                        configFilesList.TryAdd(fileName, cfgManager);
                     }
                     else
                     {
@@ -82,9 +82,10 @@ namespace VelroVik.Framework.Configuration
         #region Private Fields
 
         /// <summary>
-        /// One reader per file for the life of the process; entries are never removed.
+        /// One reader per file for the life of the process; entries are never removed. Concurrent, as
+        /// it is read outside the lock.
         /// </summary>
-        private static Dictionary<string, XmlConfigurationFileReader> configFilesList = new Dictionary<string, XmlConfigurationFileReader>();
+        private static ConcurrentDictionary<string, XmlConfigurationFileReader> configFilesList = new ConcurrentDictionary<string, XmlConfigurationFileReader>();
 
         private static readonly string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
 

@@ -1,6 +1,6 @@
 using VelroVik.Framework.Settings;
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Xml;
 using VelroVik.Framework.Common;
@@ -16,7 +16,7 @@ namespace VelroVik.Framework.Configuration
         private string configFileName;
         private FileSystemWatcher fsWatcher;
         private XmlDocument cachedDocument;
-        private Dictionary<string, ISettings> cachedSettingsList;
+        private ConcurrentDictionary<string, ISettings> cachedSettingsList;
         private object syncLock = new object();
         #endregion Private Fields
         
@@ -24,7 +24,7 @@ namespace VelroVik.Framework.Configuration
 
         public XmlConfigurationFileReader(string fileNameWithPath)
         {
-            this.cachedSettingsList = new Dictionary<string, ISettings>();
+            this.cachedSettingsList = new ConcurrentDictionary<string, ISettings>();
             this.configFileName = fileNameWithPath;
             this.fsWatcher = new FileSystemWatcher();
             // FileName changes are included so that a config replaced by a rename still triggers a
@@ -38,6 +38,8 @@ namespace VelroVik.Framework.Configuration
             this.fsWatcher.Filter = "*.config";
             
             this.fsWatcher.Changed += new FileSystemEventHandler(OnFileChanged);
+            this.fsWatcher.Created += new FileSystemEventHandler(OnFileChanged);
+            this.fsWatcher.Renamed += new RenamedEventHandler(OnFileChanged);
             // The watcher lives as long as the reader, and readers are cached for the whole
             // process.
             this.fsWatcher.EnableRaisingEvents = true;
@@ -96,10 +98,12 @@ namespace VelroVik.Framework.Configuration
         public event EventHandler SettingsChanged;
         private void OnFileChanged(object sender, FileSystemEventArgs e)
         {
-            // This runs on a watcher thread without taking syncLock, so clearing can happen while
-            // GetSettings is reading the cache.
-            cachedSettingsList.Clear();
-            cachedDocument = null;
+            // Cleared under syncLock, so a section is never read from a document being dropped.
+            lock (syncLock)
+            {
+                cachedSettingsList.Clear();
+                cachedDocument = null;
+            }
             // Handlers run after both caches are cleared, so their next GetSettings call reads the
             // file again.
             if (SettingsChanged != null)
@@ -112,7 +116,7 @@ namespace VelroVik.Framework.Configuration
             ISettings returnedSettings = null;
             // Same double-checked pattern as the factory: the document is parsed and the section
             // deserialized once per section name until the file next changes.
-            if (!cachedSettingsList.ContainsKey(sectionName))
+            if (!cachedSettingsList.TryGetValue(sectionName, out returnedSettings))
             {
                 lock (syncLock)
                 {
@@ -124,17 +128,13 @@ namespace VelroVik.Framework.Configuration
                         returnedSettings = cfgManager.GetSettings(sectionName);
                         // Only successful results are cached; a failed section throws and is
                         // retried on the next call.
-                        cachedSettingsList.Add(sectionName, returnedSettings);
+                        cachedSettingsList.TryAdd(sectionName, returnedSettings);
                     }
                     else
                     {
                         returnedSettings = cachedSettingsList[sectionName];
                     }
                 }
-            }
-            else
-            {
-                returnedSettings = cachedSettingsList[sectionName];
             }
 
             return returnedSettings;
