@@ -152,7 +152,7 @@ namespace VelroVik.Framework.NHibernate.Data
             {
                 // The nested class builds the engine the first time Instance is read, once per
                 // AppDomain, with its thread safety coming from CLR type initialization.
-                return NestedLazyInitializedSingleton.instance;
+                return instance = NestedLazyInitializedSingleton.instance;
             }
         }
 
@@ -199,9 +199,8 @@ namespace VelroVik.Framework.NHibernate.Data
             get { return ConfigurationEngine.connectionString; }
             set
             {
-              // Reads the static field instance, which nothing shown ever assigns, so this check
-              // never throws; the value takes effect only if it is set before Instance is first
-              // read.
+              // Instance assigns the static field instance, so once the engine is built a new
+              // connection string is refused.
               if (instance != null)
                     throw new Exception(Resources.Exceptions.NHibernateAlreadyLoaded);
 

@@ -209,9 +209,7 @@ namespace VelroVik.Framework.NHibernate.Data
 			// rolled back and the commit refused.
 			if (isForcedRollback)
 			{
-				// Calls the public Rollback, which throws in single automated transaction mode
-				// before anything is rolled back.
-				Rollback();
+				InternalRollback();
 				throw new Exception(Resources.Exceptions.CannotCommitIfPreviousFlushCrashed);
 			}
 
@@ -228,7 +226,7 @@ namespace VelroVik.Framework.NHibernate.Data
 				}
 				catch
 				{
-					Rollback();
+					InternalRollback();
 					throw;
 				}
 			}

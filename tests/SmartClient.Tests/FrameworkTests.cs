@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Web;
 using NHibernate.Criterion;
 using ValnoNia.Domain;
 using VelroVik.Dorranix.Ca.TransactionData;
@@ -10,6 +11,7 @@ using VelroVik.Dorranix.SmartClient.Business;
 using VelroVik.Framework.Business;
 using VelroVik.Framework.Business.Command;
 using VelroVik.Framework.Common.Helpers;
+using VelroVik.Framework.NHibernate.Data;
 using Xunit;
 
 namespace SmartClient.Tests
@@ -68,6 +70,27 @@ namespace SmartClient.Tests
 
             Assert.Equal(0L, beforeCommit);
             Assert.Equal(2L, Database.Scalar("SELECT COUNT(*) FROM Country WHERE cou_isoA2 IN ('DK', 'FI')"));
+        }
+
+        [Fact]
+        public void AContextSessionWhoseCommitFailsRollsBackAndReportsTheDatabaseError()
+        {
+            // Mono reads the web configuration while a request is current, so the engine is built first.
+            Assert.NotNull(ConfigurationEngine.Instance);
+            HttpContext.Current = new HttpContext(new HttpRequest(string.Empty, "http://127.0.0.1/", string.Empty), new HttpResponse(new StringWriter()));
+            DatabaseSessionFactory.BeginContextSession();
+            CrudProcess<Country> loader = new CrudProcess<Country>();
+            new ProcessManager(BusinessFlowType.Shared).ExecuteBusinessFlow(() => loader.LoadObjectById(1));
+            loader.Entity.IsoA2 = "NOR";
+            try
+            {
+                Assert.IsAssignableFrom<NHibernate.ADOException>(Record.Exception(() => DatabaseSessionFactory.CloseContextSession()));
+                Assert.Equal("NO", Database.Scalar("SELECT cou_isoA2 FROM Country WHERE cou_ID = 1"));
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Reflection;
+using System.Threading;
 using System.Xml.Serialization;
 using System.Configuration;
 using System.Web;
@@ -36,7 +37,7 @@ namespace VelroVik.Framework.NHibernate.Data.Configuration
         /// that the corresponding ISessionFactory is instantiated 
         /// exactly one time in a thread safe manner.
         /// </summary>
-        ISessionFactory currentSessionFactory;
+        ThreadLocal<ISessionFactory> currentSessionFactory = new ThreadLocal<ISessionFactory>();
 
         /// <summary>
         /// Depending on the hibernate configuration flush
@@ -91,7 +92,7 @@ namespace VelroVik.Framework.NHibernate.Data.Configuration
         /// </summary>
         public ISessionFactory Factory
         {
-            get { return currentSessionFactory;  }
+            get { return currentSessionFactory.Value;  }
         }
 
         /// <summary>
@@ -133,8 +134,8 @@ namespace VelroVik.Framework.NHibernate.Data.Configuration
                 factory = CreateSessionFactory(connectionString);
             }
 
-            // Store the curren session factory
-            currentSessionFactory = factory;
+            // Store the curren session factory of this thread
+            currentSessionFactory.Value = factory;
 
             ISession session = factory.OpenSession();
             // defaultFlushMode is set only when a factory is built, so it holds the most recently
