@@ -81,8 +81,10 @@ namespace VelroVik.Framework.WinServiceAdministration
             {
                 // The service key only exists after base.Install, so this must run after it; any
                 // failure here is swallowed and the install still succeeds without a description.
-                RegistryKey ckey = Registry.LocalMachine.OpenSubKey("System").OpenSubKey("CurrentControlSet").OpenSubKey("Services").OpenSubKey(WindowsServiceConfig.ServiceName, true);
-                ckey.SetValue("Description", WindowsServiceConfig.ServiceDescription);
+                using (RegistryKey ckey = Registry.LocalMachine.OpenSubKey(@"System\CurrentControlSet\Services\" + WindowsServiceConfig.ServiceName, true))
+                {
+                    ckey.SetValue("Description", WindowsServiceConfig.ServiceDescription);
+                }
             }
             catch
             { }            

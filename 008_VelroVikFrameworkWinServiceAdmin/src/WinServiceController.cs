@@ -100,6 +100,8 @@ namespace VelroVik.Framework.WinServiceAdministration
 
             try
             {
+                // The status is cached by the controller, so it is read again for each command.
+                servController.Refresh();
                 switch (operation)
                 {
                     case WinServiceOperation.Start:

@@ -34,11 +34,12 @@ namespace VelroVik.Framework.WinServiceAdministration.Configuration
                 {
                     try
                     {
-                        var softwareKey = Registry.LocalMachine.OpenSubKey("Software");                        
-                        // Any failure, including a missing value, is swallowed and turned into the
-                        // exception below.
-                        rootVersionPath = softwareKey.GetValue(ServiceInstallRootPathKey).ToString();
-                        softwareKey.Close();
+                        using (var softwareKey = Registry.LocalMachine.OpenSubKey("Software"))
+                        {
+                            // Any failure, including a missing value, is swallowed and turned into
+                            // the exception below.
+                            rootVersionPath = softwareKey.GetValue(ServiceInstallRootPathKey).ToString();
+                        }
                     }
                     catch { }
 

@@ -88,9 +88,9 @@ namespace VelroVik.Framework.WinServiceAdministration.Configuration
             FileInfo[] fis = dir.GetFiles();
             for (int j = 0; j < fis.Length; j++)
             {
-                // Prefix match: a request for "Lib" can also match "Lib.Extra.dll", whichever is
-                // listed first.
-                if (fis[j].Name.StartsWith(assemblyName))
+                // The whole file name without its extension must match, so "Lib" does not load
+                // "Lib.Extra.dll".
+                if (Path.GetFileNameWithoutExtension(fis[j].Name) == assemblyName)
                 {
                     if (fis[j].Name.EndsWith(".exe") || fis[j].Name.EndsWith(".dll"))
                     {
