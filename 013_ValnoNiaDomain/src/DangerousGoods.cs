@@ -526,10 +526,9 @@ namespace ValnoNia.Domain
             // All string and number fields are copied across, so the clone carries the same goods
             // data as the original.
             var ret = (DangerousGoods)MemberwiseClone();
-            // Puts a new OrderLine in place of the shared one; it takes this object's own Id
-            // together with the line number, not the id of the original line. This throws
-            // NullReferenceException when ItsLine is null.
-            ret.ItsLine = new OrderLine { Id = Id, LineNo = ItsLine.LineNo };
+            // Puts a new OrderLine in place of the shared one, with the id and line number of the
+            // original line; goods without a line keep none.
+            ret.ItsLine = ItsLine == null ? null : new OrderLine { Id = ItsLine.Id, LineNo = ItsLine.LineNo };
             // The back reference to the shipment is cleared, so whoever takes the clone has to
             // attach it to a shipment.
             ret.m_ItsShipment = null;

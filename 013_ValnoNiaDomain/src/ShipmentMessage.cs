@@ -29,13 +29,14 @@ namespace ValnoNia.Domain
         }
 		
 		/// <summary>
-		/// The copy still shares the same MivenixMessage instance. Setting ClientId therefore
-		/// also changes the source's message. This requires Message to be non-null.
+		/// The copy gets its own copy of the message, whose ClientId is the source message's Id, so
+		/// the source's message is left as it is.
 		/// </summary>
 		public override object Clone()
 		{
 			ShipmentMessage tL = (ShipmentMessage)this.MemberwiseClone();
-            tL.Message.ClientId = tL.Message.Id;
+            if (tL.Message != null)
+                tL.Message = (MivenixMessage)tL.Message.Clone();
 			return tL;
 		}
 
