@@ -244,21 +244,26 @@ namespace VelroVik.Dorranix.SmartClient
                 ProxySettingHelper.ConfigureProxyServer(this.configProxy, proxySettings);
             }
 
-            //Send package
-            result = configProxy.ProcessPackage(package);
-
-            //If success, Save configs
-            if (result)
-                result = configBusiness.Save();
-
-            //Failed to save configuration
-            else
+            try
             {
-                Exception ex = new Exception("Configuration has failed to be saved on server");
-                ExceptionLogger.Instance.AddError(ex,installationKey);
-            }
+                //Send package
+                result = configProxy.ProcessPackage(package);
 
-            configProxy.Dispose();
+                //If success, Save configs
+                if (result)
+                    result = configBusiness.Save();
+
+                //Failed to save configuration
+                else
+                {
+                    Exception ex = new Exception("Configuration has failed to be saved on server");
+                    ExceptionLogger.Instance.AddError(ex,installationKey);
+                }
+            }
+            finally
+            {
+                configProxy.Dispose();
+            }
             return result;
         }
 
@@ -287,7 +292,14 @@ namespace VelroVik.Dorranix.SmartClient
                 identification.IpAddress = VelroVik.Dorranix.SmartClient.Helpers.DNSUtility.GetIpAddress();
                 return configProxy.CheckIfHasToBeUpdated(package);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                ExceptionLogger.Instance.AddError(ex, installationKey);
+            }
+            finally
+            {
+                configProxy.Dispose();
+            }
             return false;
         }
 
@@ -320,6 +332,10 @@ namespace VelroVik.Dorranix.SmartClient
             catch (Exception ex)
             {
                 ExceptionLogger.Instance.AddError(ex,installationKey);
+            }
+            finally
+            {
+                configProxy.Dispose();
             }
 
             return new List<string>();

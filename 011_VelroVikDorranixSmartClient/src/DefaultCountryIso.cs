@@ -31,18 +31,19 @@ namespace VelroVik.Dorranix.SmartClient
         }
         /// <summary>
         /// Reads the first line containing "Country" and parses everything after its first '='.
-        /// Throws if no such line exists or the value is not an integer; returns 0 only when the
-        /// file is absent or empty.
+        /// Throws if the value is not an integer; returns 0 when the file is absent or empty or
+        /// has no such line.
         /// </summary>
         public int CountryId
         {
             get
             {
-                if (Content == string.Empty)
+                string line = new List<string>(Regex.Split(Content, @"\r\n|\r|\n")).Find(x => x.Contains("Country"));
+                if (line == null)
                 {
                     return 0;
                 }
-                return int.Parse(Regex.Replace(new List<string>(Regex.Split(Content, @"\r\n|\r|\n")).FindAll(x => x.Contains("Country")).First(), @".*?=", ""));
+                return int.Parse(Regex.Replace(line, @".*?=", ""));
             }
         }
         public string CountryIso { get; set; }

@@ -56,9 +56,8 @@ namespace VelroVik.Dorranix.SmartClient
             ExceptionFormatter errorFormatter = new XmlExceptionFormatter(sw,ex);
             errorFormatter.Format();
 
-            // The formatter's XML is reread as an DorranixException; ASCII encoding turns non-ASCII
-            // characters into '?'.
-            MemoryStream ms = new MemoryStream(Encoding.ASCII.GetBytes(sw.GetStringBuilder().ToString().ToCharArray()));
+            // The formatter's XML is reread as an DorranixException.
+            MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(sw.GetStringBuilder().ToString().ToCharArray()));
             sw.Dispose();
             DorranixException mex;
             mex = (DorranixException)serializer.Deserialize(ms);

@@ -90,6 +90,7 @@ namespace VelroVik.Dorranix.SmartClient
            }
            catch (Exception ex)
            {
+               configProxy.Dispose();
                ExceptionLogger.Instance.AddError(ex, installationKey);
            }
            return false;

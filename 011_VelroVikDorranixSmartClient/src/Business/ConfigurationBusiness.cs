@@ -413,18 +413,14 @@ namespace VelroVik.Dorranix.SmartClient.Business
             }
 
             // The type of the first entry decides how the records to mark are collected. Plain
-            // graphs replace the list. Virtual groups add their inner graphs to whatever the list
-            // already holds.
+            // graphs replace the list, and so do the inner graphs of virtual groups.
             if (data.FirstOrDefault().GetType() == typeof(CarrierConfigurationGraph))
             {
                 _processed = data;
             }
             else if (data.FirstOrDefault().GetType() == typeof(VirtualConfigurationGraph))
             {
-                data.Cast<VirtualConfigurationGraph>().ToList().ForEach(x =>
-                                                                            {
-                                                                                _processed.AddRange(x.VirtualGraphs.Cast<GenericEntity>().ToList());
-                                                                            });
+                _processed = data.Cast<VirtualConfigurationGraph>().SelectMany(x => x.VirtualGraphs.Cast<GenericEntity>()).ToList();
             }
 
             byte[] zippedData = PreprocessingUtils.GetZippedBinaryDetailTransaction( data);

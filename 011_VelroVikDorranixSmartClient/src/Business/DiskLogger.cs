@@ -108,10 +108,11 @@ namespace VelroVik.Dorranix.SmartClient.Business
             FileInfo[] files = di.GetFiles("VCFG*");
             for (int i = 0; i < files.Length; i++)
             {
-                FileStream fs = new FileStream(files[i].FullName, FileMode.Open);
-                BinaryTransactionPackage package = (BinaryTransactionPackage)auditSerializer.Deserialize(fs);
-                fs.Dispose();
-                configElements.Add(files[i].Name, package);
+                using (FileStream fs = new FileStream(files[i].FullName, FileMode.Open))
+                {
+                    BinaryTransactionPackage package = (BinaryTransactionPackage)auditSerializer.Deserialize(fs);
+                    configElements.Add(files[i].Name, package);
+                }
             }
             return configElements;
         }
@@ -124,10 +125,11 @@ namespace VelroVik.Dorranix.SmartClient.Business
                 FileInfo[] files = di.GetFiles("VSHP*");
                 for (int i = 0; i < files.Length; i++)
                 {
-                    FileStream fs = new FileStream(files[i].FullName, FileMode.Open);
-                    BinaryTransactionPackage package = (BinaryTransactionPackage)auditSerializer.Deserialize(fs);
-                    fs.Dispose();
-                    configElements.Add(files[i].Name, package);
+                    using (FileStream fs = new FileStream(files[i].FullName, FileMode.Open))
+                    {
+                        BinaryTransactionPackage package = (BinaryTransactionPackage)auditSerializer.Deserialize(fs);
+                        configElements.Add(files[i].Name, package);
+                    }
                 }
             }
             catch { }
@@ -143,10 +145,11 @@ namespace VelroVik.Dorranix.SmartClient.Business
                 FileInfo[] files = di.GetFiles("VSTA*");
                 for (int i = 0; i < files.Length; i++)
                 {
-                    FileStream fs = new FileStream(files[i].FullName, FileMode.Open);
-                    BinaryTransactionPackage package = (BinaryTransactionPackage)auditSerializer.Deserialize(fs);
-                    fs.Dispose();
-                    configElements.Add(files[i].Name, package);
+                    using (FileStream fs = new FileStream(files[i].FullName, FileMode.Open))
+                    {
+                        BinaryTransactionPackage package = (BinaryTransactionPackage)auditSerializer.Deserialize(fs);
+                        configElements.Add(files[i].Name, package);
+                    }
                 }
             }
             catch { }
