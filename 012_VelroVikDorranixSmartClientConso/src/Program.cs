@@ -33,8 +33,15 @@ namespace VelroVik.Dorranix.SmartClientConsole
             {
                 if (pr.Id != curPr.Id)
                 {
-                   
-                    pr.Kill();
+                    // A copy that cannot be killed is reported, and the others are still killed.
+                    try
+                    {
+                        pr.Kill();
+                    }
+                    catch (Exception ex)
+                    {
+                        ExceptionPolicy.HandleException(ex, "General");
+                    }
                 }
             }
 
