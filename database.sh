@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # MariaDB, standing in for the installations' SQL Server: installs it when missing, starts it on
 # 127.0.0.1, creates the database smartclient (user smartclient, password smartclient) and loads
-# the schema and the sample data of 002_MivenixMappings/Database. Links the Windows time zone ids
+# the schema and the sample data of Mivenix.Mappings/Database. Links the Windows time zone ids
 # that the data and the code use to zoneinfo, where Mono looks them up.
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -21,8 +21,8 @@ CREATE USER IF NOT EXISTS 'smartclient'@'127.0.0.1' IDENTIFIED BY 'smartclient';
 GRANT ALL ON smartclient.* TO 'smartclient'@'localhost';
 GRANT ALL ON smartclient.* TO 'smartclient'@'127.0.0.1';
 SQL
-mysql -u root smartclient < 002_MivenixMappings/Database/Schema.sql
-mysql -u root smartclient < 002_MivenixMappings/Database/SampleData.sql
+mysql -u root smartclient < Mivenix.Mappings/Database/Schema.sql
+mysql -u root smartclient < Mivenix.Mappings/Database/SampleData.sql
 for zone in "Romance Standard Time=Europe/Paris" "W. Europe Standard Time=Europe/Berlin" "GMT Standard Time=Europe/London"; do
   ln -sfn "/usr/share/zoneinfo/${zone#*=}" "/usr/share/zoneinfo/${zone%%=*}"
 done

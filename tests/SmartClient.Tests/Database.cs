@@ -16,7 +16,7 @@ namespace SmartClient.Tests
 
         public static void Reload()
         {
-            Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../002_MivenixMappings/Database/SampleData.sql")));
+            Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../Mivenix.Mappings/Database/SampleData.sql")));
         }
 
         /// <summary>
