@@ -90,12 +90,12 @@ namespace VelroVik.Framework.Configuration
                 {
                     // Without throwOnError a type that cannot be found gives null, which is
                     // reported with the unresolved name as the message.
-                    Type us = Type.GetType(includedTypeNode.InnerText);
+                    Type includedType = Type.GetType(includedTypeNode.InnerText);
 
-                    if (us == null)
+                    if (includedType == null)
                         throw new Exception(includedTypeNode.InnerText);
 
-                    includedTypes.Add(us);
+                    includedTypes.Add(includedType);
                 }
             }
 
