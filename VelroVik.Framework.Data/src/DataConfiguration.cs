@@ -6,7 +6,7 @@ namespace VelroVik.Framework.Data
 {
     public sealed class DataConfiguration
     {
-        private const string CfgSectionName = "Data";
+        private const string CfgSectionName = DataSettings.SectionName;
 
         private DataConfiguration()
         {
@@ -17,7 +17,7 @@ namespace VelroVik.Framework.Data
             // The "as" cast yields null when the section is missing or has another type, which
             // makes the next line throw.
             DataSettings section = ConfigurationFactory.GetSettings(CfgSectionName) as DataSettings;
-            DatabaseProviderData data = (DatabaseProviderData) section.GetDatabaseProviderData(dataProviderName);
+            DatabaseProviderData data = section.GetDatabaseProviderData(dataProviderName);
 
             // An unknown provider name fails here rather than returning null.
             if (data == null) 

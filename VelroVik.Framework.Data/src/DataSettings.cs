@@ -8,8 +8,7 @@ namespace VelroVik.Framework.Data
     public class DataSettings : ISettings
     {
         /// <summary>
-        /// Must equal CfgSectionName in DataConfiguration, which looks this section up by that
-        /// name.
+        /// DataConfiguration looks this section up by this name.
         /// </summary>
         public const string SectionName = "Data";
 
