@@ -48,7 +48,7 @@ namespace VelroVik.Framework.NHibernate.Data.Configuration
         /// <summary>
         /// Raw table; it is only accessed through the synchronized wrapper below.
         /// </summary>
-        Hashtable sync = new Hashtable();
+        Hashtable sessionFactoryTable = new Hashtable();
         Hashtable sessionFactoryDict = null;
     
 
@@ -57,7 +57,7 @@ namespace VelroVik.Framework.NHibernate.Data.Configuration
         /// </summary>
         protected MultiDBConfigurationEngine()
         {
-            sessionFactoryDict = Hashtable.Synchronized(sync);             
+            sessionFactoryDict = Hashtable.Synchronized(sessionFactoryTable);             
         }
 
         public static MultiDBConfigurationEngine Instance
