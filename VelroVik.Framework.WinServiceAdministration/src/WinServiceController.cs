@@ -105,11 +105,10 @@ namespace VelroVik.Framework.WinServiceAdministration
                 switch (operation)
                 {
                     case WinServiceOperation.Start:
-                        var arg = new string[] { };
                         if (IsStarted) break;
                         // Start returns once the request is sent; it does not wait for the Running
                         // state.
-                        servController.Start(arg);
+                        servController.Start(new string[] { });
                         break;
                     case WinServiceOperation.Stop:
                         if (IsStoped) break;
@@ -154,7 +153,7 @@ namespace VelroVik.Framework.WinServiceAdministration
             }
             catch (Exception e)
             {
-                if (retCode) retCode = false;
+                retCode = false;
                 // Exceptions from the service controller, e.g. an uninstalled service, end up here
                 // as false plus the message.
                 msg = "The operation encountered an error!\r\n" + e.Message;

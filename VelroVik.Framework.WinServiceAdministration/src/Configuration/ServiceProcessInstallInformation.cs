@@ -85,19 +85,19 @@ namespace VelroVik.Framework.WinServiceAdministration.Configuration
         private static string GetLastVersion()
         {
             DirectoryInfo dir = new DirectoryInfo(RootVersionPath);
-            DirectoryInfo[] fis = dir.GetDirectories();
+            DirectoryInfo[] versionDirs = dir.GetDirectories();
 
             DateTime dt = DateTime.MinValue;
             string lastVer = string.Empty;
 
-            for (int j = 0; j < fis.Length; j++)
+            for (int j = 0; j < versionDirs.Length; j++)
             {
                 // Keeps only folder names with no letters whose case changes, e.g. "1.2.0" but not
                 // "v1.2"; the newest creation time wins, not the highest version number.
-                if (fis[j].Name.ToUpper() == fis[j].Name.ToLower() && fis[j].CreationTimeUtc > dt)
+                if (versionDirs[j].Name.ToUpper() == versionDirs[j].Name.ToLower() && versionDirs[j].CreationTimeUtc > dt)
                 {
-                    dt = fis[j].CreationTimeUtc;
-                    lastVer = fis[j].Name;
+                    dt = versionDirs[j].CreationTimeUtc;
+                    lastVer = versionDirs[j].Name;
                 }
             }
 
