@@ -101,7 +101,7 @@ namespace VelroVik.Dorranix.Ca.TransactionData
 
         public object Clone()
         {
-            return (PackageIdentification)this.MemberwiseClone();
+            return this.MemberwiseClone();
         }
 
         #endregion

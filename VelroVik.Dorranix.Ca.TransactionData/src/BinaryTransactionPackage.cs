@@ -142,7 +142,7 @@ namespace VelroVik.Dorranix.Ca.TransactionData
 
             using (MemoryStream msDetail = new MemoryStream())
             {
-                if (CompressionMode != 0)
+                if (CompressionMode != CompressionMode.None)
                 {
                     Compressor c = new Compressor(CompressionMode, CompressionLevel);
                     byte[] d = c.Decompress(detail);
