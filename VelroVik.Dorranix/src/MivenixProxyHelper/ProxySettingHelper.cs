@@ -28,21 +28,21 @@ namespace VelroVik.Dorranix.MivenixProxyHelper
                 {
                     if (proxySettings.Exists((valueToFind) => { return valueToFind.Name == "ProxyServerHTTP"; }))
                     {
-                        ProxySettingsValues item = proxySettings.Find((valueToFind) => { return valueToFind.Name == "ProxyServerHTTP"; });
-                        ProxySettingsValues item1 = proxySettings.Find((valueToFind) => { return valueToFind.Name == "ProxyPortHTTP"; });
-                        ProxySettingsValues item2 = proxySettings.Find((valueToFind) => { return valueToFind.Name == "ProxyUsernameHTTP"; });
-                        ProxySettingsValues item3 = proxySettings.Find((valueToFind) => { return valueToFind.Name == "ProxyPasswordHTTP"; });
+                        ProxySettingsValues server = proxySettings.Find((valueToFind) => { return valueToFind.Name == "ProxyServerHTTP"; });
+                        ProxySettingsValues port = proxySettings.Find((valueToFind) => { return valueToFind.Name == "ProxyPortHTTP"; });
+                        ProxySettingsValues userName = proxySettings.Find((valueToFind) => { return valueToFind.Name == "ProxyUsernameHTTP"; });
+                        ProxySettingsValues password = proxySettings.Find((valueToFind) => { return valueToFind.Name == "ProxyPasswordHTTP"; });
                         // int.Parse throws on a port that is not a number. That exception goes to
                         // the "General" policy, and the client keeps its earlier proxy.
-                        WebProxy proxy = new WebProxy(item.Value, (item1 != null ? int.Parse(item1.Value) : 80))
+                        WebProxy proxy = new WebProxy(server.Value, (port != null ? int.Parse(port.Value) : 80))
                                             {
                                                 Credentials =
-                                                    item2 != null
+                                                    userName != null
                                                         ? new NetworkCredential(
-                                                            item2.Value.StartsWith(@"\")
-                                                                ? item2.Value.TrimStart(new char[] {'\\'})
-                                                                : item2.Value,
-                                                            item3 != null ? item3.Value : string.Empty)
+                                                            userName.Value.StartsWith(@"\")
+                                                                ? userName.Value.TrimStart(new char[] {'\\'})
+                                                                : userName.Value,
+                                                            password != null ? password.Value : string.Empty)
                                                         : CredentialCache.DefaultCredentials
                                             };
                         webService.Proxy = proxy;

@@ -38,12 +38,12 @@ namespace VelroVik.Dorranix.SmartClient.Commands
                 q = Session.CreateSQLQuery(queryString);
                 q.AddScalar("Proxy", NHibernateUtil.BinaryBlob);
                 q.SetString("fileName", this.GetProxyKey);
-                object trackingEventObject = q.UniqueResult();
-                if (trackingEventObject != null)
+                object proxyFileContent = q.UniqueResult();
+                if (proxyFileContent != null)
                 {
                     // Decodes with the system default ANSI code page and splits on CRLF, CR or LF
                     // line endings.
-                    List<string> lines = new List<string>(Regex.Split(System.Text.Encoding.Default.GetString(trackingEventObject as byte[]), "\r\n|\r|\n"));
+                    List<string> lines = new List<string>(Regex.Split(System.Text.Encoding.Default.GetString(proxyFileContent as byte[]), "\r\n|\r|\n"));
 
                     result = new List<ProxySettingsValues>();
 
