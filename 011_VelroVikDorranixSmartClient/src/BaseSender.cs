@@ -307,7 +307,7 @@ namespace VelroVik.Dorranix.SmartClient
         /// Partial variant; on failure it logs and returns an empty list, which callers cannot tell
         /// from "nothing to reset".
         /// </summary>
-        protected List<string> CheckResetConfiguration_()
+        protected List<string> CheckPartialResetConfiguration()
         {
             try
             {
@@ -361,13 +361,13 @@ namespace VelroVik.Dorranix.SmartClient
                     packageIdentification.InstallationKey = item.Key;
                     packageIdentification.SmartClientVersion = configBusiness.GetFullVersion;
 
-                    var aux = new BinaryTransactionPackage();
-                    aux.PackageIdentification = packageIdentification;
-                    aux.Detail = PreprocessingUtils.GetZippedBinaryDetailTransaction(item.Value);
+                    var package = new BinaryTransactionPackage();
+                    package.PackageIdentification = packageIdentification;
+                    package.Detail = PreprocessingUtils.GetZippedBinaryDetailTransaction(item.Value);
 
-                    aux.CompressionLevel = ConfigurationBuilder.Instance.CompressionLevel;
-                    aux.CompressionMode = ConfigurationBuilder.Instance.CompressionMode;
-                    virtualtransactions.Add(aux);
+                    package.CompressionLevel = ConfigurationBuilder.Instance.CompressionLevel;
+                    package.CompressionMode = ConfigurationBuilder.Instance.CompressionMode;
+                    virtualtransactions.Add(package);
                 }
                 else
                 {
@@ -381,13 +381,13 @@ namespace VelroVik.Dorranix.SmartClient
                     packageIdentification.SmartClientVersion = configBusiness.GetFullVersion;
 
                     installationKey = currentInstalation.Value;
-                    var aux = new BinaryTransactionPackage();
-                    aux.PackageIdentification = packageIdentification;
-                    aux.Detail = PreprocessingUtils.GetZippedBinaryDetailTransaction(item.Value);
+                    var package = new BinaryTransactionPackage();
+                    package.PackageIdentification = packageIdentification;
+                    package.Detail = PreprocessingUtils.GetZippedBinaryDetailTransaction(item.Value);
 
-                    aux.CompressionLevel = ConfigurationBuilder.Instance.CompressionLevel;
-                    aux.CompressionMode = ConfigurationBuilder.Instance.CompressionMode;
-                    virtualtransactions.Add(aux);
+                    package.CompressionLevel = ConfigurationBuilder.Instance.CompressionLevel;
+                    package.CompressionMode = ConfigurationBuilder.Instance.CompressionMode;
+                    virtualtransactions.Add(package);
                 }
             }
         }

@@ -14,8 +14,8 @@ namespace VelroVik.Dorranix.SmartClient
         public ConfigSender()
             : base(true)
         {
-            var itc = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            SmartClientConfiguration = itc.GetSection("SmartClientConfiguration") as ClientConfigSection;
+            var configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            SmartClientConfiguration = configuration.GetSection("SmartClientConfiguration") as ClientConfigSection;
             clientConfig = SmartClientConfiguration.Config;
         }
 

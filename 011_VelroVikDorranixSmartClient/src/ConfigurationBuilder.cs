@@ -236,39 +236,39 @@ namespace VelroVik.Dorranix.SmartClient
                     {
                         _configProxy.Init();
                         installation.
-                            UpdateStatusEntries("ConfigEntryStatus", "Connection is succesfully established", null);
+                            UpdateStatusEntries(InstallationsByDatabase.CONFIG_ENTRY_STATUS, "Connection is succesfully established", null);
                     }
 
                     catch (System.Net.WebException exc)
                     {
                         installation.
-                            UpdateStatusEntries("ConfigEntryStatus", "Unable to connect to the address - " + _configProxy.Url,
+                            UpdateStatusEntries(InstallationsByDatabase.CONFIG_ENTRY_STATUS, "Unable to connect to the address - " + _configProxy.Url,
                                 exc);
                     }
 
                     catch (Exception exc)
                     {
                         installation.
-                            UpdateStatusEntries("ConfigEntryStatus", "Unable to connect to remote server", exc);
+                            UpdateStatusEntries(InstallationsByDatabase.CONFIG_ENTRY_STATUS, "Unable to connect to remote server", exc);
                     }
 
                     try
                     {
                         _proxy.Init();
                         installation.
-                            UpdateStatusEntries("DataEntryStatus", "Connection is succesfully established", null);
+                            UpdateStatusEntries(InstallationsByDatabase.DATA_ENTRY_STATUS, "Connection is succesfully established", null);
                     }
 
                     catch (System.Net.WebException exc)
                     {
                         installation.
-                            UpdateStatusEntries("DataEntryStatus", "Unable to connect to the address - " + _proxy.Url, exc);
+                            UpdateStatusEntries(InstallationsByDatabase.DATA_ENTRY_STATUS, "Unable to connect to the address - " + _proxy.Url, exc);
                     }
 
                     catch (Exception exc)
                     {
                         installation.
-                            UpdateStatusEntries("DataEntryStatus", "Unable to connect to remote server", exc);
+                            UpdateStatusEntries(InstallationsByDatabase.DATA_ENTRY_STATUS, "Unable to connect to remote server", exc);
                     }
                 }
             }
@@ -299,7 +299,7 @@ namespace VelroVik.Dorranix.SmartClient
                     _configProxy.Proxy = null;
                     _configProxy.Timeout = 5000;
 
-                    needProxyServer = _proxy.Init() && _configProxy.Init() ? false : true;
+                    needProxyServer = !(_proxy.Init() && _configProxy.Init());
                 }
 
                 catch

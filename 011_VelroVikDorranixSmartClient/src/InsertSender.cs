@@ -92,14 +92,14 @@ namespace VelroVik.Dorranix.SmartClient
         {
             var histories = new List<ShipmentStatusHistory>();
             // Works on the unconverted originals. Only shipments with a stack are acknowledged.
-            var hasSc = beforeProcessingShipments.Where(x => x.theStack !=null).ToList();
+            var shipmentsWithStack = beforeProcessingShipments.Where(x => x.theStack !=null).ToList();
 
-            if (!hasSc.Any())
+            if (!shipmentsWithStack.Any())
             {
                 return true;
             }
 
-            hasSc.ForEach(x =>
+            shipmentsWithStack.ForEach(x =>
             {
                 var processedHistories = x.Histories.Cast<ShipmentStatusHistory>().ToList();
                 processedHistories.ForEach(p => p.DateModified = x.DateModified);
@@ -108,7 +108,7 @@ namespace VelroVik.Dorranix.SmartClient
             });
             var now = System.DateTime.Now;
 
-            var removedFromQueue = histories.Cast<ShipmentStatusHistory>().ToList()
+            var removedFromQueue = histories.ToList()
                 .Select(x =>
                 {
                     if (x.DateModified.HasValue)
@@ -119,9 +119,9 @@ namespace VelroVik.Dorranix.SmartClient
 
             // Shipments without histories are acknowledged by ClientId, with now as the max status
             // date.
-            if (hasSc.Exists(x => x.Histories.Count == 0 && x.DateModified.HasValue && x.ClientId.HasValue))
+            if (shipmentsWithStack.Exists(x => x.Histories.Count == 0 && x.DateModified.HasValue && x.ClientId.HasValue))
             {
-                var stack = hasSc.Where(x =>
+                var shipmentsWithoutHistories = shipmentsWithStack.Where(x =>
                     x.Histories.Count == 0 && x.DateModified.HasValue && x.ClientId.HasValue).Select(
                     x =>
                     new ShipmentSmcReturn
@@ -131,7 +131,7 @@ namespace VelroVik.Dorranix.SmartClient
                             MaxStatusDate = now
                         }).ToList();
 
-                removedFromQueue.AddRange(stack);
+                removedFromQueue.AddRange(shipmentsWithoutHistories);
             }
 
             return messageProcessor.Enqueue(removedFromQueue, false, false);

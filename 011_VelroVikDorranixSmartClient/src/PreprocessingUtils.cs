@@ -47,10 +47,10 @@ namespace VelroVik.Dorranix.SmartClient
             {
                 shipments.Push(shipment);
 
-                foreach (ConnectedChildShipment connectedChhildShipment in shipment.Children)
+                foreach (ConnectedChildShipment connectedChildShipment in shipment.Children)
                 {
-                    AddSenderAddressInList(connectedChhildShipment.ChildShipment);
-                    shipments.Push(connectedChhildShipment.ChildShipment);
+                    AddSenderAddressInList(connectedChildShipment.ChildShipment);
+                    shipments.Push(connectedChildShipment.ChildShipment);
                 }
             }
         }
@@ -71,10 +71,10 @@ namespace VelroVik.Dorranix.SmartClient
                     shipment.CompletionParentId = (shipment.Parent[0] as ConnectedParentShipment).ParentShipment.ClientId;
                 }
 
-                foreach (ConnectedChildShipment connectedChhildShipment in shipment.Children)
+                foreach (ConnectedChildShipment connectedChildShipment in shipment.Children)
                 {
-                    AddSenderAddressInList(connectedChhildShipment.ChildShipment);
-                    shipments.Push(connectedChhildShipment.ChildShipment);
+                    AddSenderAddressInList(connectedChildShipment.ChildShipment);
+                    shipments.Push(connectedChildShipment.ChildShipment);
                 }
                 // Replaced with an empty list rather than null, so later code that counts or walks
                 // Parent still works.

@@ -36,7 +36,7 @@ namespace VelroVik.Dorranix.SmartClient
         {
             // Created with due time and period of -1, so it stays disabled until StartTesting is
             // called.
-            expirationTimer = new Timer(ExpirationTimer_Elapsed, null, -1, -1);
+            expirationTimer = new Timer(ExpirationTimer_Elapsed, null, Timeout.Infinite, Timeout.Infinite);
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace VelroVik.Dorranix.SmartClient
             uploader.ProxySettings = ConfigurationBuilder.Instance.InstallationsProxySettings;
 
             // Disabled until StartTesting sets the schedule.
-            expirationTimer = new Timer(ExpirationTimer_Elapsed, null, -1, -1);
+            expirationTimer = new Timer(ExpirationTimer_Elapsed, null, Timeout.Infinite, Timeout.Infinite);
         }
         
         private void ExpirationTimer_Elapsed(object state)

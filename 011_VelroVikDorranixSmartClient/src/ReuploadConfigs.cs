@@ -38,7 +38,7 @@ namespace VelroVik.Dorranix.SmartClient
                var virtualInstallationKeyToSend = new List<string>();
                if (configBusiness.HasVirtual)
                {
-                   virtualInstallationKeyToSend = CheckResetConfiguration_();
+                   virtualInstallationKeyToSend = CheckPartialResetConfiguration();
                }
                var needReupload = CheckResetConfiguration();
                string client = configBusiness.GetInstallationKey();

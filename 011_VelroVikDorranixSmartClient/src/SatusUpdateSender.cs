@@ -79,7 +79,7 @@ namespace VelroVik.Dorranix.SmartClient
                     EntitiesToPreprocess.Cast<ShipmentStatusHistory>()
                         .ToList()
                         .Select(x => new ShipmentSmcReturn
-                        { Id = ((ShipmentStatusHistory)x).TheGenericEntity.Id, DateModified = ((ShipmentStatusHistory)x).DateModified ?? DateTime.Now, MaxStatusDate = DateTime.Now, StatusId = ((ShipmentStatusHistory)x).OldId })
+                        { Id = x.TheGenericEntity.Id, DateModified = x.DateModified ?? DateTime.Now, MaxStatusDate = DateTime.Now, StatusId = x.OldId })
                         .ToList();
 
             var shipmentsSmcReturnForClient =
@@ -88,7 +88,7 @@ namespace VelroVik.Dorranix.SmartClient
                         Where(x => _clientConfig.GetStatuses.Contains(x.TypeofShipmentStatus.Id))
                         .Select(x => new ShipmentSmcReturn
                         {
-                            Id = (((ShipmentStatusHistory)x).TheGenericEntity as Shipment).ClientId ?? 0,
+                            Id = (x.TheGenericEntity as Shipment).ClientId ?? 0,
                             MaxStatusDate = DateTime.Now,
                             DateModified = DateTime.Now,
                         })

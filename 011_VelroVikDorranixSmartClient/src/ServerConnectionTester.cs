@@ -39,7 +39,7 @@ namespace VelroVik.Dorranix.SmartClient
 
         internal void Initialize()
         {
-            expirationTimer = new Timer(ExpirationTimer_Elapsed, null, -1, -1);
+            expirationTimer = new Timer(ExpirationTimer_Elapsed, null, Timeout.Infinite, Timeout.Infinite);
         }
         
         /// <summary>

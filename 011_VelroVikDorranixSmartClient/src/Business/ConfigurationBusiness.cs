@@ -497,9 +497,9 @@ namespace VelroVik.Dorranix.SmartClient.Business
 
             // Each record sent in the last package is marked uploaded with the current time as
             // both modified and status date.
-            foreach (var guid in _processed)
+            foreach (var entity in _processed)
             {
-                insIds.Add(new ShipmentSmcReturn() { Id = guid.Id, DateModified = DateTime.Now,MaxStatusDate = DateTime.Now });
+                insIds.Add(new ShipmentSmcReturn() { Id = entity.Id, DateModified = DateTime.Now,MaxStatusDate = DateTime.Now });
             }
 
             ProcessManager.ExecuteBusinessFlow(delegate 

@@ -25,7 +25,7 @@ namespace VelroVik.Dorranix.SmartClient.Business
 
             ProcessManager.ExecuteBusinessFlow(delegate()
              {
-                 foreach (Installation installation in Process.GetObjectList<Installation>(new System.Collections.Generic.List<ICriterion>() { Expression.Eq("Key", "InstallationID") }, ""))
+                 foreach (Installation installation in Process.GetObjectList<Installation>(new System.Collections.Generic.List<ICriterion>() { Expression.Eq("Key", ConfigurationBusiness.InsKey) }, ""))
                  {
                      installationKey = installation.Value;
                      return;
@@ -39,10 +39,10 @@ namespace VelroVik.Dorranix.SmartClient.Business
         {
             ProcessManager.ExecuteBusinessFlow(delegate()
              {
-                 var processList = new System.Collections.Generic.List<ICriterion>() { Expression.Eq("Key", CONFIG_ENTRY_STATUS) };
-                 var listOfConfigCommands = Process.GetObjectList<Installation>(processList, "");
+                 var filters = new System.Collections.Generic.List<ICriterion>() { Expression.Eq("Key", CONFIG_ENTRY_STATUS) };
+                 var statusEntries = Process.GetObjectList<Installation>(filters, "");
                  CrudProcess<Installation> process = new CrudProcess<Installation>();
-                 if (listOfConfigCommands == null || listOfConfigCommands.Count == 0)
+                 if (statusEntries == null || statusEntries.Count == 0)
                  {
                      ValnoNia.Domain.Installation installation = new Installation();
                      installation.Key = CONFIG_ENTRY_STATUS;
@@ -51,12 +51,12 @@ namespace VelroVik.Dorranix.SmartClient.Business
                      installation.Value = "Created by SmartClient";
                      process.SetEntity(installation).Save();
                  }
-                 if (listOfConfigCommands != null)
-                     listOfConfigCommands.Clear();
-                 processList.Clear();
-                 processList.Add(Expression.Eq("Key", DATA_ENTRY_STATUS));
-                 listOfConfigCommands = Process.GetObjectList<Installation>(processList, "");
-                 if (listOfConfigCommands == null || listOfConfigCommands.Count == 0)
+                 if (statusEntries != null)
+                     statusEntries.Clear();
+                 filters.Clear();
+                 filters.Add(Expression.Eq("Key", DATA_ENTRY_STATUS));
+                 statusEntries = Process.GetObjectList<Installation>(filters, "");
+                 if (statusEntries == null || statusEntries.Count == 0)
                  {
                      ValnoNia.Domain.Installation installation = new Installation();
                      installation.Key = DATA_ENTRY_STATUS;
@@ -72,10 +72,10 @@ namespace VelroVik.Dorranix.SmartClient.Business
         {
             ProcessManager.ExecuteBusinessFlow(delegate()
             {
-                var lista = Process.GetObjectList<Installation>(new System.Collections.Generic.List<ICriterion>() { Expression.Eq("Key", entryKey) }, "");
+                var entries = Process.GetObjectList<Installation>(new System.Collections.Generic.List<ICriterion>() { Expression.Eq("Key", entryKey) }, "");
                 CrudProcess<Installation> process = new CrudProcess<Installation>();
 
-                var enumerator = lista.GetEnumerator();
+                var enumerator = entries.GetEnumerator();
                 enumerator.MoveNext();
 
                 var entry = enumerator.Current;

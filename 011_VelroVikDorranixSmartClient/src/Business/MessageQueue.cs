@@ -44,10 +44,10 @@ namespace VelroVik.Dorranix.SmartClient.Business
                     status.OldId = status.Id;
                     ShipmentStatusHistory statusClone = (ShipmentStatusHistory)status.Clone();
                     ValnoNia.Domain.Shipment shp = new ValnoNia.Domain.Shipment();
-                    shp.Id = ((StatusHistory)status).TheGenericEntity.Id; 
-                    shp.ClientId = ((StatusHistory)status).TheGenericEntity.Id; 
-                    shp.EsUid = (((StatusHistory)status).TheGenericEntity as ValnoNia.Domain.Shipment).EsUid;
-                    ((StatusHistory)statusClone).TheGenericEntity = shp;
+                    shp.Id = status.TheGenericEntity.Id; 
+                    shp.ClientId = status.TheGenericEntity.Id; 
+                    shp.EsUid = (status.TheGenericEntity as ValnoNia.Domain.Shipment).EsUid;
+                    statusClone.TheGenericEntity = shp;
                     result.Add(statusClone);
                 }
             });
@@ -84,11 +84,11 @@ namespace VelroVik.Dorranix.SmartClient.Business
 
             ProcessManager.ExecuteBusinessFlow(delegate()
                 {
-                    foreach (Installation Installation in Process.GetObjectList<Installation>())
+                    foreach (Installation installation in Process.GetObjectList<Installation>())
                     {
-                        if (Installation.Key.Equals(INSTALLATIONKEY))
+                        if (installation.Key.Equals(INSTALLATIONKEY))
                         {
-                            currentInstalation = Installation;
+                            currentInstalation = installation;
                             return;
                         }
                     }

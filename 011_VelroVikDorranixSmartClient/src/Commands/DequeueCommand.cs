@@ -26,29 +26,29 @@ namespace VelroVik.Dorranix.SmartClient.Commands
 
         protected override void OnRun()
         {
-            var itemsFromT = this.Session.CreateCriteria(typeof(Shipment));
+            var criteria = this.Session.CreateCriteria(typeof(Shipment));
 
-            itemsFromT.SetMaxResults(this.maxBatchSize);
+            criteria.SetMaxResults(this.maxBatchSize);
 
             // The criteria are added to a field list on each run, so running the same instance
             // twice applies them twice.
             filter.Add(NHibernate.Criterion.Expression.IsNull("DateUploaded"));
             filter.Add(NHibernate.Criterion.Expression.IsNotNull("DateModified"));
             filter.Add(NHibernate.Criterion.Expression.Eq("DoUpload", true));
-            itemsFromT.AddOrder(new Order("Id", true));
+            criteria.AddOrder(new Order("Id", true));
 
             foreach (ICriterion item in filter)
             {
-                itemsFromT.Add(item);
+                criteria.Add(item);
             }
 
             // DistinctRootEntityResultTransformer removes duplicate root entities that joins can
             // return. SetMaxResults is applied in SQL before this step, so fewer than maxBatchSize
             // rows can come back.
-            itemsFromT.SetResultTransformer(new DistinctRootEntityResultTransformer());
-            itemsFromT.SetTimeout(120);
+            criteria.SetResultTransformer(new DistinctRootEntityResultTransformer());
+            criteria.SetTimeout(120);
 
-            result = itemsFromT.List<Shipment>();
+            result = criteria.List<Shipment>();
         }
 
         public IList<Shipment> Result 

@@ -56,9 +56,9 @@ namespace VelroVik.Dorranix.SmartClient.Commands
                 datemod.Value = txn.DateModified.ToString("yyyy-MM-dd HH:mm:ss.fff");
                 node.Attributes.Append(datemod);
 
-                XmlAttribute StatusId = xmlDoc.CreateAttribute("StatusId");
-                StatusId.Value = txn.StatusId.ToString();
-                node.Attributes.Append(StatusId);
+                XmlAttribute statusId = xmlDoc.CreateAttribute("StatusId");
+                statusId.Value = txn.StatusId.ToString();
+                node.Attributes.Append(statusId);
 
                 root.AppendChild(node);
             }

@@ -31,12 +31,11 @@ namespace VelroVik.Dorranix.SmartClient.Helpers
                 return date;
             // A Utc-kind input differs from the TimeZoneInfo.Local source, so ConvertTime throws
             // ArgumentException.
-            var ms = TimeZoneInfo.ConvertTime(
+            return TimeZoneInfo.ConvertTime(
                                               localDate,
                                               TimeZoneInfo.Local,
                                               timeZoneInfo
                                          );
-            return ms;
         }
 
         /// <param name="date">
@@ -57,12 +56,11 @@ namespace VelroVik.Dorranix.SmartClient.Helpers
             var timeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);            
             if (timeZoneInfo == null)
                 return date;
-            var ms = TimeZoneInfo.ConvertTime(
+            return TimeZoneInfo.ConvertTime(
                                               localDate.Value,
                                               TimeZoneInfo.Local,
                                               timeZoneInfo
                                          );
-            return ms;
         }
 
         /// <summary>
@@ -80,9 +78,7 @@ namespace VelroVik.Dorranix.SmartClient.Helpers
             var timeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);
             if (timeZoneInfo == null)
                 return 0;
-            var ms = timeZoneInfo.GetUtcOffset(localDate);
-
-            return Convert.ToInt32(ms.TotalMinutes);
+            return Convert.ToInt32(timeZoneInfo.GetUtcOffset(localDate).TotalMinutes);
         }
 
         public static int GetOffsetFromUtc(this DateTime? date, string timeZoneId)
@@ -97,9 +93,7 @@ namespace VelroVik.Dorranix.SmartClient.Helpers
             var timeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);
             if (timeZoneInfo == null)
                 return 0;
-            var ms = timeZoneInfo.GetUtcOffset(localDate.Value);
-
-            return Convert.ToInt32(ms.TotalMinutes);
+            return Convert.ToInt32(timeZoneInfo.GetUtcOffset(localDate.Value).TotalMinutes);
         }
     }
 }

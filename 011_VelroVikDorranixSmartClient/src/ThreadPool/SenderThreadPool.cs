@@ -68,8 +68,6 @@ namespace VelroVik.Dorranix.SmartClient.ThreadPool
             BatchSize = ConfigurationBuilder.Instance.ClientConfig.NumberOfSimultanClients;
             Timeout = ConfigurationBuilder.Instance.ClientConfig.SendingTimeout;
             this.errorLoggerTimeout = ConfigurationBuilder.Instance.ClientConfig.ErrorLoggerTimeout;
-            var sendingUrl = ConfigurationBuilder.Instance.ClientConfig.UrlConfiguration;
-            var serverUrl = ConfigurationBuilder.Instance.ClientConfig.UrlServerData;
             ServerConnectionTester.Instance.StartTesting();
             ReuploadConfigSheduler.Instance.StartTesting();
             ResetUploadedWorker.Instance.StartTesting();

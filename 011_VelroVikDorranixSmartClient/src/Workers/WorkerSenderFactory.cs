@@ -32,7 +32,6 @@ namespace VelroVik.Dorranix.SmartClient.Workers
                 try
                 {
                     T sender = new T();
-                    int i = ConfigurationBuilder.Instance.ConnectionsStrings.IndexOf(connectionString);
                     ConfigurationBuilder.Instance.Configure(sender);
                     // Proxy settings are applied only when proxies are required and installation
                     // settings exist; otherwise the sender keeps whatever Configure gave it.
