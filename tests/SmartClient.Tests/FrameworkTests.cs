@@ -18,7 +18,7 @@ namespace SmartClient.Tests
 {
     /// <summary>
     /// The framework calls beyond the SmartClient's jobs: single-database flows, CRUD, fetch paths
-    /// and paging; the disk logger and the country catalog of 011.
+    /// and paging; the disk logger and the country catalog of the SmartClient.
     /// </summary>
     public class FrameworkTests
     {
