@@ -14,8 +14,8 @@ namespace VelroVik.Dorranix.SmartClientConsole
 
         static void ProcessLookup()
         {
-            var curPr = Process.GetCurrentProcess();
-            int count = Process.GetProcessesByName(curPr.ProcessName).Length;
+            var currentProcess = Process.GetCurrentProcess();
+            int count = Process.GetProcessesByName(currentProcess.ProcessName).Length;
 
             if (count == 1) //1 означает что он текущий
             {
@@ -26,17 +26,17 @@ namespace VelroVik.Dorranix.SmartClientConsole
         }
         static void KillOthers()
         {
-            var curPr = Process.GetCurrentProcess();
+            var currentProcess = Process.GetCurrentProcess();
 
-            var prss = Process.GetProcessesByName(curPr.ProcessName);
-            foreach (var pr in prss)
+            var processes = Process.GetProcessesByName(currentProcess.ProcessName);
+            foreach (var process in processes)
             {
-                if (pr.Id != curPr.Id)
+                if (process.Id != currentProcess.Id)
                 {
                     // A copy that cannot be killed is reported, and the others are still killed.
                     try
                     {
-                        pr.Kill();
+                        process.Kill();
                     }
                     catch (Exception ex)
                     {
@@ -70,9 +70,9 @@ namespace VelroVik.Dorranix.SmartClientConsole
             {
             }
 
-            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(MyHandler);
+            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(UnhandledExceptionHandler);
 
-            SmartClientWorker scw = null;
+            SmartClientWorker worker = null;
             try
             {
                 // Any argument requires both a settings path and an active-client list; a single
@@ -88,8 +88,8 @@ namespace VelroVik.Dorranix.SmartClientConsole
                     ConfigurationBuilder sd = ConfigurationBuilder.Instance;
                 }
 
-                scw = new SmartClientWorker();
-                scw.Start(new string[0]);
+                worker = new SmartClientWorker();
+                worker.Start(new string[0]);
             }
             catch (Exception ex)
             {
@@ -115,14 +115,14 @@ namespace VelroVik.Dorranix.SmartClientConsole
             }
             finally
             {
-                if (scw != null)
+                if (worker != null)
                 {
-                    scw.Stop();
+                    worker.Stop();
                 }
             }
         }
 
-        static void MyHandler(object sender, UnhandledExceptionEventArgs args)
+        static void UnhandledExceptionHandler(object sender, UnhandledExceptionEventArgs args)
         {
             ExceptionPolicy.HandleException(args.ExceptionObject as Exception, "General");
             // The server address is filled from client settings only on first report.
