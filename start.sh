@@ -11,7 +11,7 @@ if ! pgrep -f GatewayServer.exe >/dev/null; then
   (mono stubs/GatewayServer/bin/Debug/net48/GatewayServer.exe 18650 gateway-data >gateway-data.out 2>&1 &)
   sleep 2
 fi
-cd 012_VelroVikDorranixSmartClientConso/bin/Debug/net48
+cd VelroVik.Dorranix.SmartClientConsole/bin/Debug/net48
 mono VelroVik.Dorranix.SmartClientConsole.exe Installations.ini ALL || true
 cd - >/dev/null
 echo "== gateway-data/received.log"

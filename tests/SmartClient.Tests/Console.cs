@@ -10,7 +10,7 @@ namespace SmartClient.Tests
     /// </summary>
     public static class Console
     {
-        private static readonly string Folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../012_VelroVikDorranixSmartClientConso/bin/Debug/net48"));
+        private static readonly string Folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../VelroVik.Dorranix.SmartClientConsole/bin/Debug/net48"));
 
         /// <summary>
         /// Runs the program to its end, from its build folder or the given one, and returns what it

@@ -20,7 +20,7 @@ namespace SmartClient.Tests
         {
             Database.Reload();
             GatewayStandIn.Start();
-            string folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../015_VelroVikDorranixSmartClientService/bin/Debug/net48"));
+            string folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../VelroVik.Dorranix.SmartClientService/bin/Debug/net48"));
             string lockFile = Path.Combine(Path.GetTempPath(), "smartclient-service-" + Guid.NewGuid().ToString("N") + ".lock");
 
             Process.Start("mono-service", "-d:" + folder + " -l:" + lockFile + " " + Path.Combine(folder, "VelroVik.Dorranix.SmartClientService.exe")).WaitForExit();
