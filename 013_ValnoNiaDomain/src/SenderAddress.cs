@@ -10,7 +10,7 @@ namespace ValnoNia.Domain
         /// </summary>
         public override object Clone()
         {
-            return (SenderAddress)this.MemberwiseClone();
+            return this.MemberwiseClone();
         }
 
     }

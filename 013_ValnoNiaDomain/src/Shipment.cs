@@ -593,7 +593,7 @@ namespace ValnoNia.Domain
 			// ClientId records the source shipment's Id before the copy's Id is reset to 0, so the
 			// copy can be traced back; for example, cloning shipment 42 gives Id 0 and ClientId
 			// 42.
-			ts.ClientId = ((GenericEntity)this.MemberwiseClone()).Id;
+			ts.ClientId = this.Id;
 			// These lists are replaced so the copy does not share list instances with the source;
 			// otherwise adding to the copy would also modify the source.
 			ts.OrderLines = new ArrayList();
