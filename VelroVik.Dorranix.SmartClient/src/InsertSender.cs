@@ -121,7 +121,7 @@ namespace VelroVik.Dorranix.SmartClient
             // date.
             if (shipmentsWithStack.Exists(x => x.Histories.Count == 0 && x.DateModified.HasValue && x.ClientId.HasValue))
             {
-                var shipmentsWithoutHistories = shipmentsWithStack.Where(x =>
+                var returnsOfShipmentsWithoutHistories = shipmentsWithStack.Where(x =>
                     x.Histories.Count == 0 && x.DateModified.HasValue && x.ClientId.HasValue).Select(
                     x =>
                     new ShipmentSmcReturn
@@ -131,7 +131,7 @@ namespace VelroVik.Dorranix.SmartClient
                             MaxStatusDate = now
                         }).ToList();
 
-                removedFromQueue.AddRange(shipmentsWithoutHistories);
+                removedFromQueue.AddRange(returnsOfShipmentsWithoutHistories);
             }
 
             return messageProcessor.Enqueue(removedFromQueue, false, false);
